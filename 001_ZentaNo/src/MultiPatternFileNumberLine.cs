@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace ZentaNo {
+	/// <summary>
+	/// Prints a line when any one of several patterns selects it; each line is printed at most
+	/// once.
+	/// </summary>
+	public class MultiPatternFileNumberLine : Perusable {
+		private int               patternCount;
+		private Regex             bellCompiled;
+		private Regex[]           compiled;
+		private string[]          pattern;
+
+		public MultiPatternFileNumberLine(string[] pn, bool insensitive) {
+			case_sensitive = ! insensitive;
+			// BELL is compiled first and stands in for every pattern that fails to compile, so
+			// compiled never holds null.
+			compiling(BELL);
+			bellCompiled = x;
+			error = "";
+			patternCount = pn.Length;
+			compiled = new Regex[patternCount];
+			pattern = new string[patternCount];
+			try {
+				Array.Copy(pn, 0, pattern, 0, patternCount);
+			} catch (ArgumentException e) {
+				Error.handler(e.ToString());
+				plus("ArgumentException e96");
+			}
+			// After 40 failures the loop stops; the remaining slots stay null and matching on them
+			// would throw.
+			int unableToCompiledPatterns = 0;
+			for (int j = 0; j < patternCount && unableToCompiledPatterns < 40; j++) {
+				if (compiling(pattern[j])) {
+					compiled[j] = x;
+				} else {
+					compiled[j] = bellCompiled;
+					plus("/" + pattern[j] + "/");
+					++unableToCompiledPatterns;
+				}
+			}
+			if (unableToCompiledPatterns == 40) {
+				// patternCount is not read by the reading methods; they walk the whole compiled
+				// array.
+				patternCount = 40;
+			}
+		}
+		public override bool reading() {
+			bool   found_lines = false;
+			string label       = this.label + separator;
+			string line;
+			int    serial;
+			try {
+				serial = 1;
+				while ((line = Console.ReadLine()) != null) {
+					foreach (Regex c in compiled) { 
+						m = c.Match(line);
+						// With inverted set, a line is printed as soon as any single pattern does
+						// not match it, not only when all fail.
+						if (inverted ^ m.Success) {
+							found_lines = true;
+							Console.Write(label);
+							Console.Write(serial);
+							Console.Write(separator);
+							Console.WriteLine(line);
+							// Stops at the first selecting pattern so a line matched by several
+							// patterns is printed once.
+							break;
+						}
+					}
+					serial += 1;
+				}
+			} catch (IOException e) {
+				Error.handler(e.ToString());
+				plus("IOException e93");
+			}
+			return found_lines;
+		}
+		public override bool reading(string fileName) {
+			bool found_lines = false;
+			string label = fileName + separator;
+			string line;
+			int serial;
+			try {
+				StreamReader perusalSource = new StreamReader(fileName, Encoding.Default);
+				serial = 1;
+				while ((line = perusalSource.ReadLine()) != null) {
+					foreach (Regex c in compiled) { 
+						m = c.Match(line);
+						if (inverted ^ m.Success) {
+							found_lines = true;
+							Console.Write(label);
+							Console.Write(serial);
+							Console.Write(separator);
+							Console.WriteLine(line);
+							break;
+						}
+					}
+					serial += 1;
+				}
+				perusalSource.Close();
+			} catch (IOException e) {
+				Error.handler(e.ToString());
+				plus("IOException e94");
+			}
+			return found_lines;
+		}
+		public override bool reading(string fileName, Encoding encoding) {
+			bool found_lines = false;
+			string label = fileName + separator;
+			string line;
+			int serial;
+			try {
+				StreamReader perusalSource = new StreamReader(fileName, encoding);
+				serial = 1;
+				while ((line = perusalSource.ReadLine()) != null) {
+					foreach (Regex c in compiled) { 
+						m = c.Match(line);
+						if (inverted ^ m.Success) {
+							found_lines = true;
+							Console.Write(label);
+							Console.Write(serial);
+							Console.Write(separator);
+							Console.WriteLine(line);
+							break;
+						}
+					}
+					serial += 1;
+				}
+				perusalSource.Close();
+			} catch (IOException e) {
+				Error.handler(e.ToString());
+				plus("IOException e95");
+			}
+			return found_lines;
+		}
+	}
+}
