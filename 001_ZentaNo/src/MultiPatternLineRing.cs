@@ -29,7 +29,7 @@ namespace ZentaNo {
     private void prepareRing() {
       ring.Clear();
       for(Int32 j = 0; j < ring_count; j++) {
-        ring.Enqueue(BLANK);
+        ring.Enqueue(GAP);
       }
     }
 

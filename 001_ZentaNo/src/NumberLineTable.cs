@@ -124,7 +124,7 @@ namespace ZentaNo {
       this.column = column;
       wideSpace = EMPTY;
       for(Int32 j = 0; j < this.column; j++) {
-        wideSpace += BLANK;
+        wideSpace += GAP;
       }
       // When the pattern fails to compile, the error text is left non-empty, and this is what
       // callers can check.

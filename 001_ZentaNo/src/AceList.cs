@@ -1,0 +1,105 @@
+using System;
+using System.IO;
+using System.Security;
+using System.Text; 
+using System.Text.RegularExpressions;
+
+namespace ZentaNo {
+	/// <summary>
+	/// The internal lister of --in: appends to the file-name list the files that match one
+	/// wildcard, bare names from the current directory as DIR /B gives them, or full paths from
+	/// every subdirectory as DIR /S /B gives them. Directories are not listed.
+	/// </summary>
+	class AceList {
+		private const bool   APPENDING                = true;
+		private const int    IO_ERROR                 = 5;
+		private const int    REGEX_ERROR              = 3;
+		private const int    SAFE_AND_SOUND           = 0;
+		private const int    SECURITY_ERROR           = 6;
+		private const string ALL_FILES                = "*";
+		private const string NEW_LINE                 = "\r\n";
+		private const string REGULAR_EXPRESSION_COLON = "Regular expression: ";
+
+		private bool   reduceToCurrentDirectory;
+		private bool   showRegularExpression;
+		private bool   subdirectories;
+		private Regex  compiled;
+		private string fileNameListText                  = "fileName.txt";
+
+		public AceList(string f, string a, bool r, bool s, bool d) {
+			// The wildcard a is handed over again to internalMethod, which converts it.
+			fileNameListText = f;
+			reduceToCurrentDirectory = r;
+			showRegularExpression = s;
+			subdirectories = d;
+		}
+		private bool fileExpressedAsRegularExpression(string re, bool case_sensitive) {
+			bool perfect = true;
+			try {
+				if (case_sensitive) {
+					compiled = new Regex(re);
+				} else {
+					compiled = new Regex(re, RegexOptions.IgnoreCase);
+				}
+			} catch (ArgumentException e) {
+				Error.handler(e.ToString());
+				Console.Error.WriteLine("ArgumentException e57");
+				perfect = false;
+			}
+			return perfect;
+		}
+		/// <summary>
+		/// Returns 0 when the list is written, 3 for a wildcard that does not compile, 5 for an I/O
+		/// failure and 6 for a security failure, as useDIR does.
+		/// </summary>
+		public int internalMethod(string wildcard) {
+			int    tree = SAFE_AND_SOUND;
+			string[] fileNames;
+			SearchOption searchOption;
+			StringBuilder buffer                       = new StringBuilder();
+			WildCardToRegularExpression cardToRegular  = new WildCardToRegularExpression(wildcard);
+
+			if (showRegularExpression) {
+				Console.Write(REGULAR_EXPRESSION_COLON);
+				Console.WriteLine(cardToRegular.converted());
+			}
+			if (! fileExpressedAsRegularExpression(cardToRegular.converted(), cardToRegular.caseSensitive())) {
+				return REGEX_ERROR;
+			}
+			try {
+				// A lone "." walks every subdirectory, as in UnixNotationAdapter, even under -g.
+				if (cardToRegular.throughSubdirectories() || (subdirectories && ! reduceToCurrentDirectory)) {
+					searchOption = SearchOption.AllDirectories;
+				} else {
+					searchOption = SearchOption.TopDirectoryOnly;
+				}
+				fileNames = Directory.GetFiles(Directory.GetCurrentDirectory(), ALL_FILES, searchOption);
+				Array.Sort(fileNames, StringComparer.Ordinal);
+				foreach (string fileName in fileNames) {
+					if (compiled.Match(Path.GetFileName(fileName)).Success) {
+						// Full paths through subdirectories, bare names otherwise.
+						if (searchOption == SearchOption.AllDirectories) {
+							buffer.Append(fileName);
+						} else {
+							buffer.Append(Path.GetFileName(fileName));
+						}
+						buffer.Append(NEW_LINE);
+					}
+				}
+				StreamWriter output = new StreamWriter(fileNameListText, APPENDING, System.Text.Encoding.Default);
+				output.Write(buffer.ToString());
+				output.Close();
+			} catch (SecurityException e) {
+				tree = SECURITY_ERROR;
+				Console.Error.WriteLine(e.ToString());
+			} catch (UnauthorizedAccessException e) {
+				tree = SECURITY_ERROR;
+				Console.Error.WriteLine(e.ToString());
+			} catch (IOException e) {
+				tree = IO_ERROR;
+				Console.Error.WriteLine(e.ToString());
+			}
+			return tree;
+		}
+	}
+}
