@@ -547,7 +547,7 @@ namespace ZentaNo {
 
         /// <summary>
         /// Reads each path in the name list and searches every entry that is not a directory. found
-        /// keeps only the result of the last file read.
+        /// stays true once any file has a hit.
         /// </summary>
         private int asciiGrep(Perusable r) {
             int tree = FOUND;
@@ -555,11 +555,9 @@ namespace ZentaNo {
                 string s;
                 StreamReader sr = new StreamReader(fileNameListText, Encoding.Default);
                 while ((s = sr.ReadLine()) != null) {
-                    // This compares for exact equality with Directory. A folder that has other
-                    // attributes set too, such as ReadOnly, does not compare equal and is passed
-                    // on to the reader.
-                    if (FileAttributes.Directory != File.GetAttributes(s)) {
-                        found = r.reading(s);
+                    // A folder is skipped whatever other attributes, such as Hidden, it has.
+                    if ((File.GetAttributes(s) & FileAttributes.Directory) != FileAttributes.Directory) {
+                        found |= r.reading(s);
                     }
                 }
                 sr.Close();
@@ -603,7 +601,7 @@ namespace ZentaNo {
                         // list.
                         u = t.Substring(j);
                         decoding_method = d[u];
-                        if (FileAttributes.Directory != File.GetAttributes(s)) {
+                        if ((File.GetAttributes(s) & FileAttributes.Directory) != FileAttributes.Directory) {
                             if (textEditor) {
                                 if (r.tooManyControlCharacters(s)) {
                                     continue;
@@ -617,12 +615,12 @@ namespace ZentaNo {
                                     continue;
                                 }
                             }
-                            found = r.reading(s, decoding_method);
+                            found |= r.reading(s, decoding_method);
                         }
                     }
                     else {
                         s = t;
-                        if (FileAttributes.Directory != File.GetAttributes(s)) {
+                        if ((File.GetAttributes(s) & FileAttributes.Directory) != FileAttributes.Directory) {
                             if (textEditor) {
                                 if (r.tooManyControlCharacters(s)) {
                                     continue;
@@ -634,7 +632,7 @@ namespace ZentaNo {
                                     continue;
                                 }
                             }
-                            found = r.reading(s);
+                            found |= r.reading(s);
                         }
                     }
                 }
@@ -686,8 +684,8 @@ namespace ZentaNo {
                     else {
                         s = t;
                     }
-                    if (FileAttributes.Directory != File.GetAttributes(s)) {
-                        found = r.reading(s, decoding_method);
+                    if ((File.GetAttributes(s) & FileAttributes.Directory) != FileAttributes.Directory) {
+                        found |= r.reading(s, decoding_method);
                     }
                 }
                 sr.Close();
@@ -738,14 +736,14 @@ namespace ZentaNo {
                         ++j;
                         u = t.Substring(j);
                         decoding_method = d[u];
-                        if (FileAttributes.Directory != File.GetAttributes(s)) {
-                            found = r.reading(s, decoding_method);
+                        if ((File.GetAttributes(s) & FileAttributes.Directory) != FileAttributes.Directory) {
+                            found |= r.reading(s, decoding_method);
                         }
                     }
                     else {
                         s = t;
-                        if (FileAttributes.Directory != File.GetAttributes(s)) {
-                            found = r.reading(s);
+                        if ((File.GetAttributes(s) & FileAttributes.Directory) != FileAttributes.Directory) {
+                            found |= r.reading(s);
                         }
                     }
                 }
@@ -1301,7 +1299,7 @@ namespace ZentaNo {
                     try {
                         FileInfo fileNameList = new FileInfo(FILE_NAME_LIST_TEXT);
                         // FileInfo.Length throws FileNotFoundException, an IOException, for a
-                        // missing file. Only ArgumentException is caught here.
+                        // missing file.
                         long swimmingFish = fileNameList.Length;
                         if (swimmingFish < TOO_SMALL) {
                             versionMessages(examples);
@@ -1314,7 +1312,7 @@ namespace ZentaNo {
                             }
                         }
                     }
-                    catch (ArgumentException e) {
+                    catch (Exception e) when (e is ArgumentException || e is IOException) {
                         Error.handler(e.ToString());
                         versionMessages(examples);
                         if (loud) {
