@@ -76,7 +76,7 @@ namespace Tests
                 File.Copy(Path.Combine(Run.Bin("003_SideAce"), "SideAce.exe"), r.At("SideAce.exe"));
                 Assert.Equal(0, r.Sh("zentano --ace -8 琴 Samuel.txt > ACE 2> zentano.err"));
                 // File > Leave writes back the lines SideAce loaded.
-                r.Sh("W=$(timeout 20 xdotool search --sync --name '^SideAce$' | head -1); sleep 2; " +
+                r.Sh("W=$(timeout 20 xdotool search --sync --onlyvisible --name '^SideAce$' | head -1); sleep 2; " +
                     "xdotool windowfocus --sync $W key alt+f; sleep 1; xdotool key l; sleep 2");
                 Assert.Equal("琴を弾く\n立琴の音\n", r.Read("ACE"));
             }

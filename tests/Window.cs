@@ -49,6 +49,14 @@ namespace Tests
             Pump(200);
         }
 
+        /// <summary>Presses keys on the window through xdotool while the form pumps its messages.</summary>
+        public void Keys(string keys)
+        {
+            Process xdotool = Process.Start("xdotool", "search --onlyvisible --name ^SideAce$ windowfocus --sync key " + keys);
+            while (!xdotool.HasExited) Pump(100);
+            Pump(300);
+        }
+
         public string Text
         {
             get { return F.Controls.OfType<TextBox>().First().Text; }
@@ -58,6 +66,7 @@ namespace Tests
         {
             if (!F.IsDisposed) F.Close();
             F.Dispose();
+            Pump(300);
             Environment.CurrentDirectory = previous;
             R.Dispose();
         }
