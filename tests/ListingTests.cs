@@ -81,5 +81,21 @@ namespace Tests
                 Assert.Equal("琴を弾く\n立琴の音\n", r.Read("ACE"));
             }
         }
+    
+        [Fact]
+        public void POpensTheManualWithTheDesktopsViewer()
+        {
+            // A desktop entry of the test's own stands in for the PDF viewer that xdg-open picks.
+            using (Run r = new Run().Write("ACE", "")
+                .Write("config/mimeapps.list", "[Default Applications]\napplication/pdf=view.desktop\n")
+                .Write("data/applications/view.desktop", "[Desktop Entry]\nType=Application\nName=view\nExec=sh viewer %f\n")
+                .Write("viewer", "echo \"$1\" >> opened\n"))
+            {
+                string desktop = "export XDG_CONFIG_HOME=$PWD/config XDG_DATA_HOME=$PWD/data; ";
+                Assert.Equal(0, r.Sh(desktop + "zentano -p && sideace -p && sleep 3"));
+                Assert.Equal("/ZentaNo/ZentaNo.pdf\n/ZentaNo/ZentaNo.pdf\n", r.Read("opened"));
+                Assert.False(File.Exists(r.At("ACE")));
+            }
+        }
     }
 }
