@@ -17,7 +17,6 @@ namespace Tests
 
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "zentano-" + Guid.NewGuid().ToString("N"));
         public string Out, Err;
-        public int Code;
 
         public Run()
         {
@@ -88,9 +87,8 @@ namespace Tests
                 p.WaitForExit();
                 Out = output.Result.Replace("\r\n", "\n");
                 Err = error.Result.Replace("\r\n", "\n");
-                Code = p.ExitCode;
+                return p.ExitCode;
             }
-            return Code;
         }
 
         public void Dispose()

@@ -20,16 +20,15 @@ namespace ZentaNo {
 		private const string NEW_LINE                 = "\r\n";
 		private const string REGULAR_EXPRESSION_COLON = "Regular expression: ";
 
-		private bool   reduceToCurrentDirectory;
 		private bool   showRegularExpression;
 		private bool   subdirectories;
 		private Regex  compiled;
 		private string fileNameListText                  = "fileName.txt";
 
 		public AceList(string f, string a, bool r, bool s, bool d) {
-			// The wildcard a is handed over again to internalMethod, which converts it.
+			// The wildcard a is handed over again to internalMethod, which converts it; Grep's
+			// selected has already folded -g (r) into whether subdirectories (d) are walked.
 			fileNameListText = f;
-			reduceToCurrentDirectory = r;
 			showRegularExpression = s;
 			subdirectories = d;
 		}
@@ -68,7 +67,7 @@ namespace ZentaNo {
 			}
 			try {
 				// A lone "." walks every subdirectory, as in UnixNotationAdapter, even under -g.
-				if (cardToRegular.throughSubdirectories() || (subdirectories && ! reduceToCurrentDirectory)) {
+				if (subdirectories || cardToRegular.throughSubdirectories()) {
 					searchOption = SearchOption.AllDirectories;
 				} else {
 					searchOption = SearchOption.TopDirectoryOnly;
@@ -90,9 +89,6 @@ namespace ZentaNo {
 				output.Write(buffer.ToString());
 				output.Close();
 			} catch (SecurityException e) {
-				tree = SECURITY_ERROR;
-				Console.Error.WriteLine(e.ToString());
-			} catch (UnauthorizedAccessException e) {
 				tree = SECURITY_ERROR;
 				Console.Error.WriteLine(e.ToString());
 			} catch (IOException e) {
