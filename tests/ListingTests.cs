@@ -55,12 +55,15 @@ namespace Tests
         public void CodePageAndBatchFiles()
         {
             using (Run r = Folder())
+            using (Run home = new Run())
             {
-                Directory.CreateDirectory(r.At("C:/ZentaNo"));
+                // C: the README's way: a link to a folder outside the searched tree.
+                r.Sh("export HOME='" + home.Dir + "'; mkdir -p ~/C/ZentaNo; ln -s ~/C C:");
                 Assert.Equal(2, r.Sh("zentano -# -V"));
                 Assert.Equal("65001\n", r.Out);
-                r.Sh("zentano --bat -c stone 'p*.txt'; zentano --bat -r -c stone 'p*.txt'; " +
-                    "zentano -u --bat -c stone 'p*.txt'; zentano -u -r --bat -c stone 'p*.txt'");
+                r.Sh("zentano --bat -c stone 'p*.txt'; zentano --bat -r -c stone 'p*.txt'; zentano -u --bat -c stone 'p*.txt'");
+                Assert.Equal(0, r.Sh("zentano -u -r --bat -c stone '*.txt'"));
+                Assert.Contains(r.Dir + "\\sub\\p3.txt: 1\n", r.Out);
                 Assert.Equal("DIR /B p*.txt > fileName.txt", r.Read("C:/ZentaNo/DIR_B.bat"));
                 Assert.Equal("DIR /S /B p*.txt > fileName.txt", r.Read("C:/ZentaNo/DIR_S_B.bat"));
                 Assert.Equal("ls -1 p*.txt > fileName.txt", r.Read("C:/ZentaNo/LS_1.bat"));
