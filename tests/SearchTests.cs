@@ -22,6 +22,11 @@ namespace Tests
                 r.Sh("zentano -H stone p1.txt; zentano -n stone p1.txt; zentano -H -n -T10 stone p1.txt");
                 Assert.Equal("p1.txt: a stone\np1.txt: big stone\n1: a stone\n3: big stone\n" +
                     "p1.txt   1: a stone\np1.txt   3: big stone\n", r.Out);
+                // A name of wide characters is padded by its screen cells, or cut short before the number.
+                r.Write("琴琴琴.txt", "stone\n");
+                r.Sh("for o in stone '-m3 stone' '-e stone -e-' '-m3 -e stone -e-'; do " +
+                    "zentano -H -n -T13 $o 琴琴琴.txt; zentano -H -n -T12 $o 琴琴琴.txt; done");
+                Assert.Equal(new System.Text.StringBuilder().Insert(0, "琴琴琴.txt  1: stone\n琴琴琴.txt 1: stone\n", 4).ToString(), r.Out);
                 r.Write("separate.txt", " | ");
                 r.Sh("zentano -H -S stone p1.txt; echo 'in stone' | zentano -H --label=IN stone - p2.txt");
                 Assert.Equal("p1.txt | a stone\np1.txt | big stone\nIN: in stone\n", r.Out);
@@ -62,6 +67,12 @@ namespace Tests
                 Assert.Equal("l1\nl2 hit\n--\nl4\nl5 hit\n--\n", r.Out);
                 r.Sh("zentano -m1 -C1 hit c.txt");
                 Assert.Equal("l1\nl2 hit\nl3\n--\n", r.Out);
+                // A hit that closes a block starts its own, and one near the end still prints; from
+                // a file, with an encoding and from standard input, one pattern or several.
+                r.Write("h.txt", "a hit\nb hit\nc\nd\ne hit\n");
+                r.Sh("for o in hit '-m5 hit' '-e hit -e-' '-m5 -e hit -e-'; do zentano -A1 $o h.txt; " +
+                    "zentano --encoding=UTF8 -A1 $o h.txt; zentano -k -A1 $o < h.txt; done");
+                Assert.Equal(new System.Text.StringBuilder().Insert(0, "a hit\nb hit\n--\nb hit\nc\n--\nd\ne hit\n--\n", 12).ToString(), r.Out);
             }
         }
 
@@ -87,6 +98,9 @@ namespace Tests
             {
                 r.Sh("zentano -c -e Stone no -e- d.txt; zentano -c -f patterns.txt d.txt");
                 Assert.Equal("d.txt: 2\nd.txt: 2\n", r.Out);
+                // Inverted, a line is kept only when no pattern matches it.
+                r.Sh("zentano -v -c -e Stone no -e- d.txt; zentano -v -n -m5 -T4 -e Stone no -e- d.txt");
+                Assert.Equal("d.txt: 2\n   2: stone\n   4: say\n", r.Out);
             }
         }
 
@@ -131,10 +145,10 @@ namespace Tests
             using (Run r = new Run())
             {
                 r.Write("u.txt", "琴\n").Write("e.txt", new byte[] { 0xB6, 0xD7, 0x0A }).Write("s.txt", new byte[] { 0x8B, 0xD5, 0x0A });
-                r.Write("w.txt", new byte[] { 0x63, 0x61, 0x66, 0xE9, 0x0A }).Write("o.txt", new byte[] { 0x63, 0x61, 0x66, 0x82, 0x0A });
+                r.Write("w.txt", new byte[] { 0x63, 0x61, 0x66, 0xE9, 0x0A });
                 r.Sh("zentano -8 琴 u.txt; zentano -Ke 琴 e.txt; zentano -Ks 琴 s.txt; zentano -Kw 琴 u.txt");
                 Assert.Equal("琴\n琴\n琴\n琴\n", r.Out);
-                r.Sh("zentano --encoding=CP1252 café w.txt; zentano --encoding=ISO-8859-1 café o.txt; zentano -y -c caf w.txt");
+                r.Sh("zentano --encoding=CP1252 café w.txt; zentano --encoding=ISO-8859-1 café w.txt; zentano -y -c caf w.txt");
                 Assert.Equal("café\ncafé\nw.txt: 1\n", r.Out);
                 Assert.Equal(2, r.Sh("zentano --encoding=NOPE x u.txt"));
                 Assert.Equal(1, r.Sh("zentano -q --encoding=NOPE x u.txt"));
@@ -150,6 +164,7 @@ namespace Tests
                 r.Write("plain.txt", "wat\n" + new string('x', 100) + "\n");
                 Assert.Equal(0, r.Sh("zentano -c -[ 'wat\\^A' atnd.exe"));
                 Assert.Matches("^atnd.exe -> (CCC1-[0-9]+-[0-9]+.txt)\n\\1: 1\n$", r.Out);
+                Assert.Equal("wat^A\n", r.Read(r.Out.Split('\n')[1].Split(':')[0]));
                 r.Sh("zentano -I -c wat atnd.exe; zentano -I -c wat plain.txt");
                 Assert.Matches("^plain.txt -> CCC2-[0-9]+-[0-9]+.txt\nCCC2-[0-9]+-[0-9]+.txt: 1\n$", r.Out);
             }

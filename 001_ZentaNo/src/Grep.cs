@@ -453,6 +453,11 @@ namespace ZentaNo {
                 if (loud) {
                   Console.Error.WriteLine(e.ToString());
                 }
+            } catch (System.ComponentModel.Win32Exception e) {
+                tree = false;
+                if (loud) {
+                  Console.Error.WriteLine(e.ToString());
+                }
             } catch (IOException e) {
                 tree = false;
                 if (loud) {
@@ -900,8 +905,8 @@ namespace ZentaNo {
             // because the names come from option constants and from user text.
             d.Add("ASCII", Encoding.ASCII);
             d.Add("EUC_JP", Encoding.GetEncoding("euc-jp"));
-            d.Add("ISO-8859-1", Encoding.GetEncoding(850));
-            d.Add("ISO8859_1", Encoding.GetEncoding(850));
+            d.Add("ISO-8859-1", Encoding.GetEncoding(28591));
+            d.Add("ISO8859_1", Encoding.GetEncoding(28591));
             d.Add("JIS", Encoding.GetEncoding("iso-2022-jp"));
             d.Add("SJIS", Encoding.GetEncoding("shift_jis"));
             d.Add("Unicode", Encoding.Unicode);
@@ -1511,7 +1516,7 @@ namespace ZentaNo {
                 p.StartInfo.RedirectStandardOutput = true;
                 p.Start();
                 StreamReader sr = p.StandardOutput;
-                StreamWriter sw = new StreamWriter(fileNameListText);
+                StreamWriter sw = new StreamWriter(fileNameListText, NO_APPENDING, Encoding.Default);
                 while (! sr.EndOfStream) {
                     char_array = new char[CHAR_ARRAY_SIZE];
                     k = sr.Read(char_array, 0, CHAR_ARRAY_SIZE);
@@ -1548,7 +1553,7 @@ namespace ZentaNo {
                 p.StartInfo.RedirectStandardOutput = true;
                 p.Start();
                 StreamReader sr = p.StandardOutput;
-                StreamWriter sw = new StreamWriter(fileNameListText);
+                StreamWriter sw = new StreamWriter(fileNameListText, NO_APPENDING, Encoding.Default);
                 while (! sr.EndOfStream) {
                     char_array = new char[CHAR_ARRAY_SIZE];
                     k = sr.Read(char_array, 0, CHAR_ARRAY_SIZE);

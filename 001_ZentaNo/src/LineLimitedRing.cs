@@ -73,7 +73,13 @@ namespace ZentaNo
             // adds to lineCount and keeps hit set without restarting iAfter.
             m = x.Match(line);
             if (inverted^m.Success) {
+              // A hit on the line that closed a block goes back into the window emptied after it.
+              if (!ring.Contains(line)) {
+                ring.Dequeue();
+                ring.Enqueue(line);
+              }
               hit = true;
+              reserved = false;
               lineCount++;
             }
           }
@@ -150,7 +156,13 @@ namespace ZentaNo
             }
             m = x.Match(line);
             if (inverted^m.Success) {
+              // A hit on the line that closed a block goes back into the window emptied after it.
+              if (!ring.Contains(line)) {
+                ring.Dequeue();
+                ring.Enqueue(line);
+              }
               hit = true;
+              reserved = false;
               lineCount++;
             }
           }
@@ -224,7 +236,13 @@ namespace ZentaNo
             }
             m = x.Match(line);
             if (inverted^m.Success) {
+              // A hit on the line that closed a block goes back into the window emptied after it.
+              if (!ring.Contains(line)) {
+                ring.Dequeue();
+                ring.Enqueue(line);
+              }
               hit = true;
+              reserved = false;
               lineCount++;
             }
           }

@@ -81,7 +81,14 @@ public class LineRing : Perusable {
                     m = x.Match(lineString);
 
                     if (inverted ^ m.Success) {
+                        // A hit on the line that closed a group goes back into the window emptied
+                        // after it.
+                        if (! ring.Contains(lineString)) {
+                            ring.Dequeue();
+                            ring.Enqueue(lineString);
+                        }
                         found_after = true;
+                        line = false;
                         found++;
                     }
                 }
@@ -103,7 +110,7 @@ public class LineRing : Perusable {
                 }
             }
 
-            // Input ended during a wait: print what has been collected if no group was printed
+            // Input ended during a wait: print what has been collected if its group was not printed
             // yet.
             if (found_after) {
                 if (! line) {
@@ -165,7 +172,14 @@ public class LineRing : Perusable {
                     m = x.Match(lineString);
 
                     if (inverted ^ m.Success) {
+                        // A hit on the line that closed a group goes back into the window emptied
+                        // after it.
+                        if (! ring.Contains(lineString)) {
+                            ring.Dequeue();
+                            ring.Enqueue(lineString);
+                        }
                         found_after = true;
+                        line = false;
                         found++;
                     }
                 }
@@ -246,7 +260,14 @@ public class LineRing : Perusable {
                     m = x.Match(lineString);
 
                     if (inverted ^ m.Success) {
+                        // A hit on the line that closed a group goes back into the window emptied
+                        // after it.
+                        if (! ring.Contains(lineString)) {
+                            ring.Dequeue();
+                            ring.Enqueue(lineString);
+                        }
                         found_after = true;
+                        line = false;
                         found++;
                     }
                 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Linq;
 
 namespace ZentaNo {
 	/// <summary>
@@ -22,7 +23,7 @@ namespace ZentaNo {
 			bellCompiled = x;
 			error = "";
 			patternCount = pn.Length;
-			compiled = new Regex[patternCount];
+			compiled = Enumerable.Repeat(bellCompiled, patternCount).ToArray();
 			pattern = new string[patternCount];
 			try {
 				Array.Copy(pn, 0, pattern, 0, patternCount);
@@ -30,8 +31,7 @@ namespace ZentaNo {
 				Error.handler(e.ToString());
 				plus("ArgumentException e96");
 			}
-			// After 40 failures the loop stops; the remaining slots stay null and matching on them
-			// would throw.
+			// After 40 failures the loop stops; the remaining slots keep the BELL regex.
 			int unableToCompiledPatterns = 0;
 			for (int j = 0; j < patternCount && unableToCompiledPatterns < 40; j++) {
 				if (compiling(pattern[j])) {
@@ -57,10 +57,8 @@ namespace ZentaNo {
 				serial = 1;
 				while ((line = Console.ReadLine()) != null) {
 					foreach (Regex c in compiled) { 
-						m = c.Match(line);
-						// With inverted set, a line is printed as soon as any single pattern does
-						// not match it, not only when all fail.
-						if (inverted ^ m.Success) {
+						// With inverted set, a line is printed only when no pattern matches it.
+						if (selecting(compiled, c, line)) {
 							found_lines = true;
 							Console.Write(label);
 							Console.Write(serial);
@@ -89,8 +87,7 @@ namespace ZentaNo {
 				serial = 1;
 				while ((line = perusalSource.ReadLine()) != null) {
 					foreach (Regex c in compiled) { 
-						m = c.Match(line);
-						if (inverted ^ m.Success) {
+						if (selecting(compiled, c, line)) {
 							found_lines = true;
 							Console.Write(label);
 							Console.Write(serial);
@@ -118,8 +115,7 @@ namespace ZentaNo {
 				serial = 1;
 				while ((line = perusalSource.ReadLine()) != null) {
 					foreach (Regex c in compiled) { 
-						m = c.Match(line);
-						if (inverted ^ m.Success) {
+						if (selecting(compiled, c, line)) {
 							found_lines = true;
 							Console.Write(label);
 							Console.Write(serial);

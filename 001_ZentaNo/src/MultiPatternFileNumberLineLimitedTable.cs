@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions ;
+using System.Linq;
 
 namespace ZentaNo {
 
@@ -122,9 +123,7 @@ public class MultiPatternFileNumberLineLimitedTable : Perusable {
                 // The first pattern that decides the line ends the loop, so a line is never
                 // printed twice.
                 foreach (Regex each in compiled) {
-                    m = each.Match(line) ;
-                    // キャレット記号と「line」で排他的論理和。
-                    if (inverted ^ m.Success) {
+                    if (selecting(compiled, each, line)) {
                         Console.WriteLine( separating(label, number, line) );
                         quantity++ ;
                         break ;
@@ -168,8 +167,7 @@ public class MultiPatternFileNumberLineLimitedTable : Perusable {
                     break ;
 
                 foreach (Regex each in compiled) {
-                    m = each.Match(line) ;
-                    if (inverted ^ m.Success) {
+                    if (selecting(compiled, each, line)) {
                         Console.WriteLine( separating( name, number, line) );
 
                         quantity++ ;
@@ -214,8 +212,7 @@ public class MultiPatternFileNumberLineLimitedTable : Perusable {
                     break ;
 
                 foreach (Regex each in compiled) {
-                    m = each.Match(line) ;
-                    if (inverted ^ m.Success) {
+                    if (selecting(compiled, each, line)) {
                         Console.WriteLine( separating( name, number, line) );
 
                         quantity++ ;
@@ -251,7 +248,7 @@ public class MultiPatternFileNumberLineLimitedTable : Perusable {
         patternCount = pn.Length ;
         wideSpace = EMPTY ;
 
-        compiled = new Regex[patternCount] ;
+        compiled = Enumerable.Repeat(bellCompiled, patternCount).ToArray() ;
         pattern = new string[patternCount] ;
 
         for (int i = 0 ; i < column ; i++) {
@@ -268,8 +265,7 @@ public class MultiPatternFileNumberLineLimitedTable : Perusable {
         }
 
         int count = 0 ;
-        // Once MANY_TIMES patterns fail, the remaining entries stay null and later matching would
-        // throw.
+        // Once MANY_TIMES patterns fail, the remaining entries keep the BELL regex.
         for (int i = 0 ; i < patternCount && count < MANY_TIMES ; i++) {
             if (compiling(pattern[i])) {
                 compiled[i] = x ;

@@ -2,12 +2,13 @@ using System;
 using System.Text.RegularExpressions;
 using System.Text;
 using System.IO;
+using System.Linq;
 
 namespace ZentaNo
 {
   /// <summary>
-  /// Keeps a line when at least one pattern matches it, or, when inverted, when at least one
-  /// pattern fails to match it.
+  /// Keeps a line when at least one pattern matches it, or, when inverted, when no pattern matches
+  /// it.
   /// </summary>
   public class MultiPatternLine : Perusable
   {
@@ -26,10 +27,8 @@ namespace ZentaNo
           // The break stops at the first pattern that decides, so a line is printed at most once
           // however many patterns agree.
           foreach (Regex compiled_ in compiled) {
-            m = compiled_.Match(line);
-            // The XOR flips the test when inverted is set: a match keeps the line normally, a
-            // non-match keeps it when inverted.
-            if (inverted^m.Success) {
+            // Inverted, the whole set decides: a line no pattern matches is kept.
+            if (selecting(compiled, compiled_, line)) {
               status = true;
               Console.WriteLine(line);
               break;
@@ -56,8 +55,7 @@ namespace ZentaNo
         string line = "";
         while ((line = sr.ReadLine()) != null) {
           foreach (Regex compiled_ in compiled) {
-            m = compiled_.Match(line);
-            if (inverted^m.Success) {
+            if (selecting(compiled, compiled_, line)) {
               status = true;
               Console.WriteLine(line);
               break;
@@ -83,8 +81,7 @@ namespace ZentaNo
         string line = "";
         while ((line = sr.ReadLine()) != null) {
           foreach (Regex compiled_ in compiled) {
-            m = compiled_.Match(line);
-            if (inverted^m.Success) {
+            if (selecting(compiled, compiled_, line)) {
               status = true;
               Console.WriteLine(line);
               break;
@@ -110,7 +107,7 @@ namespace ZentaNo
       bellCompiled = x;
       error = "";
       patternCount = pn.Length;
-      compiled = new Regex[patternCount];
+      compiled = Enumerable.Repeat(bellCompiled, patternCount).ToArray();
       pattern = new string[patternCount];
       try {
         Array.Copy(pn, 0, pattern, 0, patternCount);

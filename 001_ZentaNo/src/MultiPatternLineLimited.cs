@@ -2,6 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using System.Text;
 using System.IO;
+using System.Linq;
 
 namespace ZentaNo
 {
@@ -30,9 +31,8 @@ namespace ZentaNo
             break;
           }
           foreach (Regex compiled_ in compiled) {
-            m = compiled_.Match(line);
-            // XOR with inverted keeps non-matching lines instead when inversion is on.
-            if (inverted^m.Success) {
+            // Inverted, lines that no pattern matches are kept instead.
+            if (selecting(compiled, compiled_, line)) {
               Console.WriteLine(line);
               lineCount++;
               break;
@@ -65,8 +65,7 @@ namespace ZentaNo
             break;
           }
           foreach (Regex compiled_ in compiled) {
-            m = compiled_.Match(line);
-            if (inverted^m.Success) {
+            if (selecting(compiled, compiled_, line)) {
               Console.WriteLine(line);
               lineCount++;
               break;
@@ -99,8 +98,7 @@ namespace ZentaNo
             break;
           }
           foreach (Regex compiled_ in compiled) {
-            m = compiled_.Match(line);
-            if (inverted^m.Success) {
+            if (selecting(compiled, compiled_, line)) {
               Console.WriteLine(line);
               lineCount++;
               break;
@@ -128,7 +126,7 @@ namespace ZentaNo
       error = "";
       maximumLineCount = m;
       patternCount = pn.Length;
-      compiled = new Regex[patternCount];
+      compiled = Enumerable.Repeat(bellCompiled, patternCount).ToArray();
       pattern = new string[patternCount];
       try {
         Array.Copy(pn, 0, pattern, 0, patternCount);

@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using System.Linq;
 
 namespace ZentaNo
 {
@@ -38,7 +39,7 @@ namespace ZentaNo
             this.error = "";
             this.maximumLineCount = m;
             this.patternCount = pn.Length;
-            this.compiled = new Regex[this.patternCount];
+            this.compiled = Enumerable.Repeat(this.bellCompiled, this.patternCount).ToArray();
             this.pattern = new string[this.patternCount];
             try {
                 // If this copy fails, pattern keeps null entries and the loop below hands them to
@@ -50,7 +51,7 @@ namespace ZentaNo
             }
 
             int j = 0;
-            // After 40 bad patterns the loop stops, and any later slots in compiled stay null.
+            // After 40 bad patterns the loop stops, and any later slots keep the BELL regex.
             for(int i = 0; i < this.patternCount && j < 40; i++){
                 if(base.compiling(pattern[i])) {
                     this.compiled[i] = this.x;
@@ -113,10 +114,9 @@ namespace ZentaNo
                         this.ring.Dequeue();
                         this.ring.Enqueue(s);
                         foreach(Regex t in this.compiled) {
-                            m = t.Match(s);
-                            // XOR with inverted turns "matches" into "does not match" when
-                            // inversion is on. The first pattern that agrees counts the line once.
-                            if(this.inverted ^ m.Success) {
+                            // Inverted, a line counts when no pattern matches it. The first
+                            // pattern that agrees counts the line once.
+                            if(selecting(compiled, t, s)) {
                                 isFound = true;
                                 count++;
                                 this.showRing();
@@ -152,9 +152,15 @@ namespace ZentaNo
                             }
                         }
                         foreach(Regex t in this.compiled) {
-                            m = t.Match(s);
-                            if(this.inverted ^ m.Success) {
+                            if(selecting(compiled, t, s)) {
+                                // A hit on the line that closed a block goes back into the ring
+                                // emptied after it.
+                                if(!this.ring.Contains(s)) {
+                                    this.ring.Dequeue();
+                                    this.ring.Enqueue(s);
+                                }
                                 isFound = true;
+                                haveShowedRing = false;
                                 count++;
                                 break;
                             }
@@ -203,8 +209,7 @@ namespace ZentaNo
                         this.ring.Dequeue();
                         this.ring.Enqueue(s);
                         foreach(Regex t in this.compiled) {
-                            m = t.Match(s);
-                            if(this.inverted ^ m.Success) {
+                            if(selecting(compiled, t, s)) {
                                 isFound = true;
                                 count++;
                                 this.showRing();
@@ -233,9 +238,15 @@ namespace ZentaNo
                             }
                         }
                         foreach(Regex t in this.compiled) {
-                            m = t.Match(s);
-                            if(this.inverted ^ m.Success) {
+                            if(selecting(compiled, t, s)) {
+                                // A hit on the line that closed a block goes back into the ring
+                                // emptied after it.
+                                if(!this.ring.Contains(s)) {
+                                    this.ring.Dequeue();
+                                    this.ring.Enqueue(s);
+                                }
                                 isFound = true;
+                                haveShowedRing = false;
                                 count++;
                                 break;
                             }
@@ -282,8 +293,7 @@ namespace ZentaNo
                         this.ring.Dequeue();
                         this.ring.Enqueue(s);
                         foreach(Regex t in this.compiled) {
-                            m = t.Match(s);
-                            if(this.inverted ^ m.Success) {
+                            if(selecting(compiled, t, s)) {
                                 isFound = true;
                                 count++;
                                 this.showRing();
@@ -312,9 +322,15 @@ namespace ZentaNo
                             }
                         }
                         foreach(Regex t in this.compiled) {
-                            m = t.Match(s);
-                            if(this.inverted ^ m.Success) {
+                            if(selecting(compiled, t, s)) {
+                                // A hit on the line that closed a block goes back into the ring
+                                // emptied after it.
+                                if(!this.ring.Contains(s)) {
+                                    this.ring.Dequeue();
+                                    this.ring.Enqueue(s);
+                                }
                                 isFound = true;
+                                haveShowedRing = false;
                                 count++;
                                 break;
                             }

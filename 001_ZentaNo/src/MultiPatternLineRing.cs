@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Linq;
 
 namespace ZentaNo {
   /// <summary>
@@ -72,9 +73,14 @@ namespace ZentaNo {
               }
             }
             foreach(Regex c in compiled) {
-              m = c.Match(line);
-              if(inverted ^ m.Success) {
+              if(selecting(compiled, c, line)) {
+                // A hit on the line that closed a block goes back into the ring emptied after it.
+                if(! ring.Contains(line)) {
+                  ring.Dequeue();
+                  ring.Enqueue(line);
+                }
                 result = true;
+                found = false;
                 count++;
                 break;
               }
@@ -92,8 +98,7 @@ namespace ZentaNo {
             // With no trailing context, the ring is printed immediately. Its last entry is the
             // matching line.
             foreach(Regex c in compiled) {
-              m = c.Match(line);
-              if(inverted ^ m.Success) {
+              if(selecting(compiled, c, line)) {
                 result = true;
                 count++;
                 showRing();
@@ -159,9 +164,14 @@ namespace ZentaNo {
               }
             }
             foreach(Regex c in compiled) {
-              m = c.Match(line);
-              if(inverted ^ m.Success) {
+              if(selecting(compiled, c, line)) {
+                // A hit on the line that closed a block goes back into the ring emptied after it.
+                if(! ring.Contains(line)) {
+                  ring.Dequeue();
+                  ring.Enqueue(line);
+                }
                 result = true;
+                found = false;
                 count++;
                 break;
               }
@@ -177,8 +187,7 @@ namespace ZentaNo {
             ring.Dequeue();
             ring.Enqueue(line);
             foreach(Regex c in compiled) {
-              m = c.Match(line);
-              if(inverted ^ m.Success) {
+              if(selecting(compiled, c, line)) {
                 result = true;
                 count++;
                 showRing();
@@ -241,9 +250,14 @@ namespace ZentaNo {
               }
             }
             foreach(Regex c in compiled) {
-              m = c.Match(line);
-              if(inverted ^ m.Success) {
+              if(selecting(compiled, c, line)) {
+                // A hit on the line that closed a block goes back into the ring emptied after it.
+                if(! ring.Contains(line)) {
+                  ring.Dequeue();
+                  ring.Enqueue(line);
+                }
                 result = true;
+                found = false;
                 count++;
                 break;
               }
@@ -259,8 +273,7 @@ namespace ZentaNo {
             ring.Dequeue();
             ring.Enqueue(line);
             foreach(Regex c in compiled) {
-              m = c.Match(line);
-              if(inverted ^ m.Success) {
+              if(selecting(compiled, c, line)) {
                 result = true;
                 count++;
                 showRing();
@@ -305,7 +318,7 @@ namespace ZentaNo {
       bellCompiled = x;
       error = EMPTY;
       patternCount = pn.Length;
-      compiled = new Regex[patternCount];
+      compiled = Enumerable.Repeat(bellCompiled, patternCount).ToArray();
       pattern = new String[patternCount];
       try {
         Array.Copy(pn, 0, pattern, 0, patternCount);

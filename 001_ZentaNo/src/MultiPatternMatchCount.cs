@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Linq;
 
 namespace ZentaNo {
   /// <summary>
@@ -28,8 +29,7 @@ namespace ZentaNo {
             break;
           }
           foreach(Regex c in compiled) {
-            m = c.Match(line);
-            if(inverted ^ m.Success) {
+            if(selecting(compiled, c, line)) {
               count++;
               break;
             }
@@ -62,8 +62,7 @@ namespace ZentaNo {
             break;
           }
           foreach(Regex c in compiled) {
-            m = c.Match(line);
-            if(inverted ^ m.Success) {
+            if(selecting(compiled, c, line)) {
               count++;
               break;
             }
@@ -95,8 +94,7 @@ namespace ZentaNo {
             break;
           }
           foreach(Regex c in compiled) {
-            m = c.Match(line);
-            if(inverted ^ m.Success) {
+            if(selecting(compiled, c, line)) {
               count++;
               break;
             }
@@ -126,7 +124,7 @@ namespace ZentaNo {
       bellCompiled = x;
       error = EMPTY;
       patternCount = pn.Length;
-      compiled = new Regex[patternCount];
+      compiled = Enumerable.Repeat(bellCompiled, patternCount).ToArray();
       pattern = new String[patternCount];
       try {
         Array.Copy(pn, 0, pattern, 0, patternCount);

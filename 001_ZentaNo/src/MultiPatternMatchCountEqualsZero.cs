@@ -2,6 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using System.Text;
 using System.IO;
+using System.Linq;
 
 namespace ZentaNo
 {
@@ -31,8 +32,7 @@ namespace ZentaNo
           }
           // The break stops at the first deciding pattern; only a zero count matters here.
           foreach (Regex compiled_ in compiled) {
-            m = compiled_.Match(line);
-            if (inverted^m.Success) {
+            if (selecting(compiled, compiled_, line)) {
               count++;
               break;
             }
@@ -63,8 +63,7 @@ namespace ZentaNo
         string line = "";
         while ((line = sr.ReadLine()) != null) {
           foreach (Regex compiled_ in compiled) {
-            m = compiled_.Match(line);
-            if (inverted^m.Success) {
+            if (selecting(compiled, compiled_, line)) {
               count++;
               break;
             }
@@ -95,8 +94,7 @@ namespace ZentaNo
         string line = "";
         while ((line = sr.ReadLine()) != null) {
           foreach (Regex compiled_ in compiled) {
-            m = compiled_.Match(line);
-            if (inverted^m.Success) {
+            if (selecting(compiled, compiled_, line)) {
               count++;
               break;
             }
@@ -125,7 +123,7 @@ namespace ZentaNo
 
       error = "";
       patternCount = pn.Length;
-      compiled = new Regex[patternCount];
+      compiled = Enumerable.Repeat(bellCompiled, patternCount).ToArray();
       pattern = new string[patternCount];
       try {
         Array.Copy(pn, 0, pattern, 0, patternCount);

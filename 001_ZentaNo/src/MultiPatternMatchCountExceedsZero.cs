@@ -2,6 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using System.Text;
 using System.IO;
+using System.Linq;
 
 namespace ZentaNo
 {
@@ -32,8 +33,7 @@ namespace ZentaNo
           }
           // The break counts a line once even when several patterns match it.
           foreach (Regex compiled_ in compiled) {
-            m = compiled_.Match(line);
-            if (inverted^m.Success) {
+            if (selecting(compiled, compiled_, line)) {
               count++;
               break;
             }
@@ -65,8 +65,7 @@ namespace ZentaNo
         string line = "";
         while ((line = sr.ReadLine()) != null) {
           foreach (Regex compiled_ in compiled) {
-            m = compiled_.Match(line);
-            if (inverted^m.Success) {
+            if (selecting(compiled, compiled_, line)) {
               count++;
               break;
             }
@@ -96,8 +95,7 @@ namespace ZentaNo
         string line = "";
         while ((line = sr.ReadLine()) != null) {
           foreach (Regex compiled_ in compiled) {
-            m = compiled_.Match(line);
-            if (inverted^m.Success) {
+            if (selecting(compiled, compiled_, line)) {
               count++;
               break;
             }
@@ -124,7 +122,7 @@ namespace ZentaNo
 
       error = "";
       patternCount = pn.Length;
-      compiled = new Regex[patternCount];
+      compiled = Enumerable.Repeat(bellCompiled, patternCount).ToArray();
       pattern = new string[patternCount];
       try {
         Array.Copy(pn, 0, pattern, 0, patternCount);

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Linq;
 
 namespace ZentaNo {
   /// <summary>
@@ -29,11 +30,9 @@ namespace ZentaNo {
             break;
           }
           // A line counts once even when several patterns match it, because the first hit breaks
-          // the loop. When inverted is set, a line is selected as soon as any one pattern fails to
-          // match it.
+          // the loop. When inverted is set, a line is selected only when no pattern matches it.
           foreach(Regex c in compiled) {
-            m = c.Match(line);
-            if(inverted ^ m.Success) {
+            if(selecting(compiled, c, line)) {
               Console.Write(lineNumber);
               Console.Write(separator);
               Console.WriteLine(line);
@@ -68,8 +67,7 @@ namespace ZentaNo {
             break;
           }
           foreach(Regex c in compiled) {
-            m = c.Match(line);
-            if(inverted ^ m.Success) {
+            if(selecting(compiled, c, line)) {
               Console.Write(lineNumber);
               Console.Write(separator);
               Console.WriteLine(line);
@@ -105,8 +103,7 @@ namespace ZentaNo {
             break;
           }
           foreach(Regex c in compiled) {
-            m = c.Match(line);
-            if(inverted ^ m.Success) {
+            if(selecting(compiled, c, line)) {
               Console.Write(lineNumber);
               Console.Write(separator);
               Console.WriteLine(line);
@@ -131,7 +128,7 @@ namespace ZentaNo {
 
     /// <summary>
     /// A pattern that fails to compile is replaced by the compiled BELL pattern, so the array holds
-    /// no nulls. Compiling stops after 40 failures, and any later slots stay null.
+    /// no nulls. Compiling stops after 40 failures, and any later slots keep BELL.
     /// </summary>
     public MultiPatternNumberLineLimited(String[] pn, Int32 m, Boolean insensitive) {
       case_sensitive = ! insensitive;
@@ -141,7 +138,7 @@ namespace ZentaNo {
       error = EMPTY;
       maximumLineCount = m;
       patternCount = pn.Length;
-      compiled = new Regex[patternCount];
+      compiled = Enumerable.Repeat(bellCompiled, patternCount).ToArray();
       pattern = new String[patternCount];
       try {
         Array.Copy(pn, 0, pattern, 0, patternCount);

@@ -2,6 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using System.Text;
 using System.IO;
+using System.Linq;
 
 namespace ZentaNo
 {
@@ -57,8 +58,7 @@ namespace ZentaNo
             break;
           }
           foreach (Regex compiled_ in compiled) {
-            m = compiled_.Match(line);
-            if (inverted^m.Success) {
+            if (selecting(compiled, compiled_, line)) {
               Console.WriteLine(separating(lineNumber, line));
               lineCount++;
               break;
@@ -94,8 +94,7 @@ namespace ZentaNo
             break;
           }
           foreach (Regex compiled_ in compiled) {
-            m = compiled_.Match(line);
-            if (inverted^m.Success) {
+            if (selecting(compiled, compiled_, line)) {
               Console.WriteLine(separating(lineNumber, line));
               lineCount++;
               break;
@@ -130,8 +129,7 @@ namespace ZentaNo
             break;
           }
           foreach (Regex compiled_ in compiled) {
-            m = compiled_.Match(line);
-            if (inverted^m.Success) {
+            if (selecting(compiled, compiled_, line)) {
               Console.WriteLine(separating(lineNumber, line));
               lineCount++;
               break;
@@ -163,7 +161,7 @@ namespace ZentaNo
       maximumLineCount = m;
       patternCount = pn.Length;
       wideSpace = "";
-      compiled = new Regex[patternCount];
+      compiled = Enumerable.Repeat(bellCompiled, patternCount).ToArray();
       pattern = new string[patternCount];
 
       for (int nth=0;  nth<column;  nth++){

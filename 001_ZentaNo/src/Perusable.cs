@@ -179,6 +179,28 @@ public abstract class Perusable {
         return rate ;
     }
 
+    /// <summary>
+    /// Whether pattern c of the set compiled selects the line. Inverted, the set is inverted as a
+    /// whole: the line is selected, at the first pattern, only when no pattern matches it.
+    /// </summary>
+    protected bool selecting( Regex [] compiled, Regex c, string line )
+    {
+        if (! inverted) {
+            m = c.Match(line) ;
+            return m.Success ;
+        }
+        if (c != compiled[0]) {
+            return false ;
+        }
+        foreach (Regex p in compiled) {
+            m = p.Match(line) ;
+            if (m.Success) {
+                return false ;
+            }
+        }
+        return true ;
+    }
+
     public string pileOfErrorMessages()
     {
         // Replaces an empty error with NO_ERROR so callers always get readable text.
@@ -263,9 +285,9 @@ public abstract class Perusable {
                         break ;
                 }
             }
-            // The whole buffer is written, so the file ends with this zero and any unused bytes
-            // after it.
+            // The zero marks the end of the bytes filled; only those are written.
             outputBytes[i] = 0 ;
+            Array.Resize(ref outputBytes, i) ;
 
             // write outputBytes
 

@@ -113,7 +113,7 @@ namespace ZentaNo {
 				fileNameListSource.Close();
 				// Overwrites the list file with only the kept, fully pathed names; nothing is
 				// written if reading fails.
-				StreamWriter output = new StreamWriter(fileNameListText);
+				StreamWriter output = new StreamWriter(fileNameListText, NO_APPENDING, System.Text.Encoding.Default);
 				string s = buffer.ToString();
 				output.Write(s);
 				output.Close();

@@ -40,15 +40,14 @@ public class FileNumberLineTable : Perusable{
 	int	separatorSize	= number.Length;
 	// Cells left for the name and space once the number is placed; may be zero or negative.
 	int	forwardColumn	= column - separatorSize;
-	int	backwardColumn	= column - separatorSize - name.Length;
+	int	backwardColumn	= column - separatorSize - nameLength;
 	// Width needed for the full name, one space and the number.
 	int	nameToStartColumn	= nameLength + 1 + separatorSize;
 	string	result	;
 	int	startChar	;
 	string	fileNameSpace	;
 
-	// Whole name fits: pad so the number ends at column. The padding length subtracts name.Length
-	// characters, not nameLength cells.
+	// Whole name fits: pad so the number ends at column.
 	if(nameToStartColumn < column) {
 		result = name + wideSpace.Substring(nameLength, backwardColumn) + number +
 			separator + line;
@@ -56,6 +55,7 @@ public class FileNumberLineTable : Perusable{
 	else if(separatorSize < column) {
 		fileNameSpace = name + " ";
 		startChar = fileNameSpace.Length - forwardColumn;
+		if(startChar < 0) startChar = 0;
 		result = fileNameSpace.Substring(startChar) + number + separator + line;
 	}
 	else {

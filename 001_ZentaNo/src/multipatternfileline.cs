@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Linq;
 
 namespace ZentaNo {
 /// <summary>
@@ -28,10 +29,8 @@ public class MultiPatternFileLine : Perusable {
 		   // A line is printed at most once: the first pattern that decides it stops the scan of
 		   // the rest.
 		   foreach(Regex re in compiled) {
-		    m = re.Match(input);
-		    // XOR with inverted: with inversion on, a line is printed when some pattern fails to
-		    // match it, not when all fail.
-		    if(inverted ^ m.Success) {
+		    // With inversion on, a line is printed when no pattern matches it.
+		    if(selecting(compiled, re, input)) {
 		        r = true;
 		        Console.Write(filename_separator);
 		        Console.WriteLine(input);
@@ -61,8 +60,7 @@ try {
 	        break;
 	   }
 	   foreach(Regex re in compiled) {
-	    m = re.Match(input);
-	    if(inverted ^ m.Success) {
+	    if(selecting(compiled, re, input)) {
 	        result = true;
 	        Console.Write(file_name_separator);
 	        Console.WriteLine(input);
@@ -93,8 +91,7 @@ try {
 	       break;
 	   }
 	   foreach(Regex re in compiled) {
-	    m = re.Match(input);
-	    if(inverted ^ m.Success) {
+	    if(selecting(compiled, re, input)) {
 	        result = true;
 	        Console.Write(file_name_separator);
 	        Console.WriteLine(input);
@@ -123,7 +120,7 @@ try {
 
 		patternCount	= pn.Length;
 
-		compiled	= new Regex[patternCount];
+		compiled	= Enumerable.Repeat(bellCompiled, patternCount).ToArray();
 		pattern	= new string[patternCount];
 
 			try{
@@ -135,7 +132,7 @@ try {
 
 
 		int patternCounter	= 0;
-		// Stops after 40 failed compilations; slots after that point stay null.
+		// Stops after 40 failed compilations; slots after that point keep the BELL regex.
 		for(int i=0; i<patternCount && patternCounter < 40; i++) {
 		if(compiling(pattern[i]) == true) {
 			compiled[i] = x;}

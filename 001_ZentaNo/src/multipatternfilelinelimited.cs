@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Linq;
 
 namespace ZentaNo {
 /// <summary>
@@ -29,8 +30,7 @@ while(lineCounter < maximumLineCount) {
 	         break;
 	    }
 		   foreach(Regex re in compiled) {
-		    m = re.Match(input);
-		    if(inverted ^ m.Success) {
+		    if(selecting(compiled, re, input)) {
 	            Console.Write(file_name_separator);
 	            Console.WriteLine(input);
                   // Counted once per printed line, because of the break below.
@@ -65,8 +65,7 @@ while(lineCounter < maximumLineCount ) {
 	        break;
 	   }
 	   foreach(Regex re in compiled) {
-	    m = re.Match(input);
-	    if(inverted ^ m.Success) {
+	    if(selecting(compiled, re, input)) {
 	        Console.Write(file_name_separator);
 	        Console.WriteLine(input);
 	        lineCounter ++;
@@ -101,8 +100,7 @@ while(lineCounter < maximumLineCount) {
 	       break;
 	   }
 	   foreach(Regex re in compiled) {
-	    m = re.Match(input);
-	    if(inverted ^ m.Success) {
+	    if(selecting(compiled, re, input)) {
 	        Console.Write(file_name_separator);
 	        Console.WriteLine(input);
 	        lineCounter ++;
@@ -134,7 +132,7 @@ public MultiPatternFileLineLimited(
 
 		patternCount	= pn.Length;
 
-		compiled	= new Regex[patternCount];
+		compiled	= Enumerable.Repeat(bellCompiled, patternCount).ToArray();
 		pattern	= new string[patternCount];
 
 			try{
@@ -146,7 +144,7 @@ public MultiPatternFileLineLimited(
 
 
 		int patternCounter	= 0;
-		// Stops after 40 patterns fail to compile; later slots are left null.
+		// Stops after 40 patterns fail to compile; later slots keep the BELL regex.
 		for(int i=0; i<patternCount && patternCounter < 40; i++) {
 		if(compiling(pattern[i]) == true) {
 			compiled[i] = x;}

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Linq;
 
 namespace ZentaNo {
 /// <summary>
@@ -30,8 +31,7 @@ try {
 	            break;
 	       }
 		   foreach(Regex re in compiled) {
-		    m = re.Match(input);
-		    if(inverted ^ m.Success) {
+		    if(selecting(compiled, re, input)) {
 	            Console.Write(fileNameSeparator);
 	            Console.Write(lineNumber);
 	            Console.Write(separator);
@@ -70,8 +70,7 @@ try {
 	       break;
 	   }
 	   foreach(Regex re in compiled) {
-	    m = re.Match(input);
-	    if(inverted ^ m.Success) {
+	    if(selecting(compiled, re, input)) {
 	        Console.Write(fileNameSeparator);
 	        Console.Write(lineNumber);
 	        Console.Write(separator);
@@ -111,8 +110,7 @@ try {
 	       break;
 	   }
 	   foreach(Regex re in compiled) {
-	    m = re.Match(input);
-	    if(inverted ^ m.Success) {
+	    if(selecting(compiled, re, input)) {
 	        Console.Write(fileNameSeparator);
 	        Console.Write(lineNumber);
 	        Console.Write(separator);
@@ -147,7 +145,7 @@ try {
 		maximumLineCount	= m;
 
 		patternCount	= pn.Length;
-		compiled	= new Regex[patternCount];
+		compiled	= Enumerable.Repeat(bellCompiled, patternCount).ToArray();
 		pattern	= new string[patternCount];
 
 			try{
@@ -159,7 +157,7 @@ try {
 
 
 		int patternCounter	= 0;
-		// Stops after 40 failed compilations; later slots stay null.
+		// Stops after 40 failed compilations; later slots keep the BELL regex.
 		for(int i=0; i<patternCount && patternCounter < 40; i++) {
 		if(compiling(pattern[i]) == true) {
 			compiled[i] = x;}

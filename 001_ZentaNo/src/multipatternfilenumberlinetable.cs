@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Linq;
 
 namespace ZentaNo {
 /// <summary>
@@ -43,7 +44,7 @@ public class MultiPatternFileNumberLineTable : Perusable {
 	string	number	= lineNumber.ToString();
 	int	separatorSize	= number.Length;
 	int	forwardColumn	= column - separatorSize;
-	int	backwardColumn	= column - separatorSize - name.Length;
+	int	backwardColumn	= column - separatorSize - nameLength;
 	// Cells for the full name, a space and the number; below column the name is shown whole.
 	int	nameToStartColumn	= nameLength + 1 + separatorSize;
         string	result	;
@@ -51,8 +52,8 @@ public class MultiPatternFileNumberLineTable : Perusable {
         string fileNameSpace;
 
 	if(nameToStartColumn < column) {
-		// Padding starts at nameLength and spans column minus digits minus name.Length, so
-		// wideSpace must hold at least nameLength plus that many spaces.
+		// Padding starts at nameLength and spans column minus digits minus nameLength, so it
+		// ends within wideSpace.
 		result = name + wideSpace.Substring(nameLength, backwardColumn) + number +
 			separator + line;
 	}
@@ -60,6 +61,7 @@ public class MultiPatternFileNumberLineTable : Perusable {
 		// Only the right end of name plus a space is kept, so the number still ends at column.
 		fileNameSpace = name + " ";
 		startChar = fileNameSpace.Length - forwardColumn;
+		if(startChar < 0) startChar = 0;
 		result = fileNameSpace.Substring(startChar) + number + separator + line;
 	}
 	else {
@@ -87,8 +89,7 @@ public override  bool reading(
 			 }
 		    // First pattern that decides a line prints it once and ends the scan for that line.
 		    foreach(Regex re in compiled) {
-		    m = re.Match(input);
-		    if(inverted ^ m.Success) {
+		    if(selecting(compiled, re, input)) {
 		        r = true;
 			    Console.WriteLine(separating(record_label, line_number, input));
 		        break;
@@ -120,8 +121,7 @@ public override  bool reading(
 		        break;
 		    }
 		    foreach(Regex re in compiled) {
-		    m = re.Match(input);
-		    if(inverted ^ m.Success) {
+		    if(selecting(compiled, re, input)) {
 		        r = true;
 	            Console.WriteLine(separating(name, line_number, input));
 		        break;
@@ -154,8 +154,7 @@ public override  bool reading(
 		        break;
 		    }
 		    foreach(Regex re in compiled) {
-		    m = re.Match(input);
-		    if(inverted ^ m.Success) {
+		    if(selecting(compiled, re, input)) {
 		        r = true;
 	            Console.WriteLine(separating(name, line_number, input));
 		        break;
@@ -185,7 +184,7 @@ public override  bool reading(
 
 		patternCount	= pn.Length;
 		wideSpace	= "";
-		compiled	= new Regex[patternCount];
+		compiled	= Enumerable.Repeat(bellCompiled, patternCount).ToArray();
 		pattern	= new string[patternCount];
 
 		// column spaces, sliced for padding.
@@ -202,7 +201,7 @@ public override  bool reading(
 
 
 		int patternCounter	= 0;
-		// At most 40 failed compilations are tolerated; remaining slots stay null.
+		// At most 40 failed compilations are tolerated; remaining slots keep the BELL regex.
 		for(int i=0; i<patternCount && patternCounter < 40; i++) {
 		if(compiling(pattern[i]) == true) {
 			compiled[i] = x;}

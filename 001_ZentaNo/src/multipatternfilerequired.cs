@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Linq;
 
 namespace ZentaNo {
 /// <summary>
@@ -23,9 +24,8 @@ while(true){
 	 if( input == null)
 	     break;
 	   foreach(Regex re in compiled) {
-	    m = re.Match(input);
 	    // First deciding line settles the answer; the rest of the input is not read.
-	    if(inverted ^ m.Success) {
+	    if(selecting(compiled, re, input)) {
 	        Console.WriteLine(file_name);
 	        return	true;	
 	    }
@@ -53,8 +53,7 @@ try {
 	        break;
 	   }
 	   foreach(Regex re in compiled) {
-	    m = re.Match(input);
-	    if(inverted ^ m.Success) {
+	    if(selecting(compiled, re, input)) {
 	        Console.WriteLine(fileName);
 	        // Closed here because returning skips the close after the loop.
 	        sr.Close();
@@ -85,8 +84,7 @@ try {
 	        break;
 	   }
 	   foreach(Regex re in compiled) {
-	    m = re.Match(input);
-	    if(inverted ^ m.Success) {
+	    if(selecting(compiled, re, input)) {
 	        Console.WriteLine(fileName);
 		  sr.Close();
        	      return	true;
@@ -111,7 +109,7 @@ try {
 		error	= "";
 
 		patternCount	= pn.Length;
-		compiled	= new Regex[patternCount];
+		compiled	= Enumerable.Repeat(bellCompiled, patternCount).ToArray();
 		pattern	= new string[patternCount];
 
 			try{
@@ -123,7 +121,7 @@ try {
 
 
 		int patternCounter	= 0;
-		// At most 40 failed compilations; later slots stay null.
+		// At most 40 failed compilations; later slots keep the BELL regex.
 		for(int i=0; i<patternCount && patternCounter < 40; i++) {
 		if(compiling(pattern[i]) == true) {
 			compiled[i] = x;}

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Linq;
 
 namespace ZentaNo {
 /// <summary>
@@ -26,9 +27,8 @@ public override  bool reading(
 			 }
 		   // With several patterns, a line is printed once, by the first one that decides it.
 		   foreach(Regex re in compiled) {
-		    m = re.Match(input);
-		    // XOR with inverted: inverted mode prints a line that some pattern fails to match.
-		    if(inverted ^ m.Success) {
+		    // Inverted mode prints a line that no pattern matches.
+		    if(selecting(compiled, re, input)) {
 		        result = true;
 	            Console.Write(line_number);
 	            Console.Write(separator);
@@ -60,8 +60,7 @@ try {
 			     break;
 			 }
 		   foreach(Regex re in compiled) {
-		    m = re.Match(input);
-		    if(inverted ^ m.Success) {
+		    if(selecting(compiled, re, input)) {
 		        result = true;
 	            Console.Write(line_number);
 	            Console.Write(separator);
@@ -94,8 +93,7 @@ try {
 		        break;
 		    }
 		   foreach(Regex re in compiled) {
-		    m = re.Match(input);
-		    if(inverted ^ m.Success) {
+		    if(selecting(compiled, re, input)) {
 		        result = true;
 	            Console.Write(line_number);
 	            Console.Write(separator);
@@ -123,7 +121,7 @@ try {
 		error	= "";
 
 		patternCount	= pn.Length;
-		compiled	= new Regex[patternCount];
+		compiled	= Enumerable.Repeat(bellCompiled, patternCount).ToArray();
 		pattern	= new string[patternCount];
 
 			try{
@@ -135,7 +133,7 @@ try {
 
 
 		int patternCounter	= 0;
-		// Compilation stops after 40 failures; remaining slots stay null.
+		// Compilation stops after 40 failures; remaining slots keep the BELL regex.
 		for(int i=0; i<patternCount && patternCounter < 40; i++) {
 		if(compiling(pattern[i]) == true) {
 			compiled[i] = x;}

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Linq;
 
 namespace ZentaNo {
 /// <summary>
@@ -53,8 +54,7 @@ public override  bool reading(
 			 }
 		   // A line is printed at most once, by the first pattern that decides it.
 		   foreach(Regex re in compiled) {
-		    m = re.Match(input);
-		    if(inverted ^ m.Success) {
+		    if(selecting(compiled, re, input)) {
 		        result = true;
 	            Console.WriteLine(separating(line_number, input));
           		  break;
@@ -86,8 +86,7 @@ try {
 		        break;
 		    }
 		   foreach(Regex re in compiled) {
-		    m = re.Match(input);
-		    if(inverted ^ m.Success) {
+		    if(selecting(compiled, re, input)) {
 		        result = true;
 	            Console.WriteLine(separating(line_number, input));
           		  break;
@@ -119,8 +118,7 @@ try {
 		        break;
 		    }
 		   foreach(Regex re in compiled) {
-		    m = re.Match(input);
-		    if(inverted ^ m.Success) {
+		    if(selecting(compiled, re, input)) {
 		        result = true;
 	            Console.WriteLine(separating(line_number, input));
           		  break;
@@ -150,7 +148,7 @@ try {
 
 		patternCount	= pn.Length;
 		wideSpace	= "";
-		compiled	= new Regex[patternCount];
+		compiled	= Enumerable.Repeat(bellCompiled, patternCount).ToArray();
 		pattern	= new string[patternCount];
 
 		// column spaces; separating takes forwardColumn of them, never more than column.
@@ -167,7 +165,7 @@ try {
 
 
 		int patternCounter	= 0;
-		// After 40 failures the loop stops; later slots stay null.
+		// After 40 failures the loop stops; later slots keep the BELL regex.
 		for(int i=0; i<patternCount && patternCounter < 40; i++) {
 		if(compiling(pattern[i]) == true) {
 			compiled[i] = x;}

@@ -54,7 +54,7 @@ class Numbered {
 		int	result	= NOT_CONVERTED;
 		try {
 			result	= Convert.ToInt32(s);
-		} catch(FormatException e_1) {
+		} catch(Exception e_1) when (e_1 is FormatException || e_1 is OverflowException) {
 			StreamWriter	sw	= new StreamWriter(ERROR_TEXT, NO_APPENDING, Encoding.Default);
 				sw.WriteLine(e_1.ToString());
 				sw.Close();
