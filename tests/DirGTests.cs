@@ -49,6 +49,17 @@ namespace Tests
         }
 
         [Fact]
+        public void NamesWithOperatorsAndPlainExpressions()
+        {
+            using (Run r = new Run().Write("a(1).txt", "").Write("a1.txt", "").Write("d(2)", "").Write("d2", "").Write("Abc", ""))
+            {
+                r.Sh("dirg -g 'a(1)*.txt'; dirg -g 'a(1).txt'; dirg -g 'd(2)'; dirg -g /abc/i; dirg -g '[ab]*['");
+                Assert.Equal(r.At("a(1).txt") + "\n" + r.At("a(1).txt") + "\n" + r.At("d(2)") + "\n" + r.At("Abc") + "\n", r.Out);
+                Assert.DoesNotContain("Unhandled", r.Err);
+            }
+        }
+
+        [Fact]
         public void HelpAndVersionExit()
         {
             using (Run r = Folder())

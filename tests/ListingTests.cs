@@ -48,6 +48,11 @@ namespace Tests
                 Assert.Equal(r.Dir + "\\p1.txt: 0\n" + r.Dir + "\\p2.txt: 1\n", r.Out);
                 Assert.Equal(0, r.Sh("zentano -c -u -g -p- fame '[!f]*.txt'"));
                 Assert.Equal("p1.txt: 0\np2.txt: 1\n", r.Out);
+                // Brackets, braces, bars and plus signs in a name are literal; /re/ needs no meta character.
+                r.Write("a(1).txt", "fame\n").Write("a1.txt", "fame\n").Write("d(2)", "fame\n").Write("d2", "fame\n");
+                r.Sh("zentano -l -u -r fame 'a(1)*.txt'; zentano -l -u -r fame 'a(1).txt'; zentano -l -u -r fame 'd(2)'; " +
+                    "zentano -l -u -r fame /P2/i");
+                Assert.Equal(r.Dir + "\\a(1).txt\n" + r.Dir + "\\a(1).txt\n" + r.Dir + "\\d(2)\n" + r.Dir + "\\p2.txt\n", r.Out);
             }
         }
 

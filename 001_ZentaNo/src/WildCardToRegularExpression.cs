@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace ZentaNo {
   /// <summary>
@@ -24,6 +25,8 @@ namespace ZentaNo {
     const String DOT_STAR = ".*";
     const String EMPTY = "";
     const String INSENSITIVE = "/i";
+    const String OPERATORS = "(){}|+";
+    const String BACKSLASH = @"\";
     const String QUESTION = "?";
     const String SLASH = @"/";
     const String STAR = "*";
@@ -71,9 +74,9 @@ namespace ZentaNo {
               }
               else {
                 re = CARET;
-                re += immediate_head;
+                re += Regex.Escape(immediate_head);
                 re += BACKSLASH_DOT;
-                re += tail;
+                re += Regex.Escape(tail);
                 re += DOLLAR;
                 result = true;
               }
@@ -84,9 +87,9 @@ namespace ZentaNo {
             // For example, "a??b" gives "^a..b$".
             if(sequenceOfQuestionMarks(head)) {
               re  = CARET;
-              re += body;
+              re += Regex.Escape(body);
               re += sequence_of_dots;
-              re += tail;
+              re += Regex.Escape(tail);
               re += DOLLAR;
               result = true;
             }
@@ -124,10 +127,10 @@ namespace ZentaNo {
             }
             else {
               re = CARET;
-              re += immediate_head;
+              re += Regex.Escape(immediate_head);
               re += DOT_STAR;
               re += BACKSLASH_DOT;
-              re += tail;
+              re += Regex.Escape(tail);
               re += DOLLAR;
               result = true;
             }
@@ -135,9 +138,9 @@ namespace ZentaNo {
         }
         else {
           re  = CARET;
-          re += head;
+          re += Regex.Escape(head);
           re += DOT_STAR;
-          re += tail;
+          re += Regex.Escape(tail);
           re += DOLLAR;
           result = true;
         }
@@ -251,7 +254,7 @@ namespace ZentaNo {
               }
             }
             else {
-              re = "^.*" + body + ".*$";
+              re = "^.*" + Regex.Escape(body) + ".*$";
               result = true;
             }
           }
@@ -291,7 +294,7 @@ namespace ZentaNo {
 
     /// <summary>
     /// This is the fallback translation. "[!" becomes "[^", '?' becomes '.', '*' becomes ".*", and
-    /// ^ $ . are escaped. '+', '\' and ']' are passed through unchanged.
+    /// ^ $ . ( ) { } | + are escaped. '\' and ']' are passed through unchanged.
     /// </summary>
     void replaceWildCardsOneByOne(String sequence) {
       String s;
@@ -325,6 +328,9 @@ namespace ZentaNo {
         }
         else if(STAR.CompareTo(s) == 0) {
           sb.Append(DOT_STAR);
+        }
+        else if(OPERATORS.IndexOf(s) >= 0) {
+          sb.Append(BACKSLASH + s);
         }
         else {
           sb.Append(s);
@@ -361,8 +367,8 @@ namespace ZentaNo {
 
 
     /// <summary>
-    /// An argument without metacharacters is only anchored, so "abc" gives "^abc$". It is not
-    /// escaped, since it has nothing that needs escaping.
+    /// An argument without metacharacters, unless it is /re/ or /re/i, is escaped and anchored, so
+    /// "abc" gives "^abc$".
     /// </summary>
     public WildCardToRegularExpression(String argument) {
       case_sensitive = true;
@@ -379,8 +385,11 @@ namespace ZentaNo {
           return;
         }
       }
+      if(regularExpressionEnclosed(argument)) {
+        return;
+      }
       re = CARET;
-      re += argument;
+      re += Regex.Escape(argument);
       re += DOLLAR;
     }
   }

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace DirG
 {
@@ -32,6 +33,8 @@ namespace DirG
         private const string DOT_STAR = ".*";           // regular expression meta characters any characters
         private const string EMPTY = "";                // the quotes just contain nothing, nothing at all
         private const string INSENSITIVE = "/i";
+        private const string OPERATORS = "(){}|+";        // regular expression operators a file name may hold
+        private const string BACKSLASH = "\\";               // put before an operator to make it literal
         private const string QUESTION = "?";            // represents any one character
         private const string SLASH = "/";               // regular expression meta characters starting and ending mark
         private const string STAR = "*";                // represents any characters, similar to ".*"
@@ -71,14 +74,14 @@ namespace DirG
                             if (metaCharacterIncluded(tail)) included = true;
                             else
                             {
-                                re = CARET + swap + BACKSLASH_DOT + tail + DOLLAR;
+                                re = CARET + Regex.Escape(swap) + BACKSLASH_DOT + Regex.Escape(tail) + DOLLAR;
                                 result = true;
                             }
                         }
                     }
                     else if (sequenceOfQuestionMarks(test))
                     {
-                        re = CARET + head + sequence_of_dots + tail + DOLLAR;
+                        re = CARET + Regex.Escape(head) + sequence_of_dots + Regex.Escape(tail) + DOLLAR;
                         result = true;
                     }
                 }
@@ -114,14 +117,14 @@ namespace DirG
                         if (metaCharacterIncluded(tail)) included = true;
                         else
                         {
-                            re = CARET + swap + DOT_STAR + BACKSLASH_DOT + tail + DOLLAR;
+                            re = CARET + Regex.Escape(swap) + DOT_STAR + BACKSLASH_DOT + Regex.Escape(tail) + DOLLAR;
                             result = true;
                         }
                     }
                 }
                 else
                 {
-                    re = CARET + head + DOT_STAR + tail + DOLLAR;
+                    re = CARET + Regex.Escape(head) + DOT_STAR + Regex.Escape(tail) + DOLLAR;
                     result = true;
                 }
             }
@@ -249,7 +252,7 @@ namespace DirG
                     }
                     else
                     {
-                        re = CARET + DOT_STAR + body + DOT_STAR + DOLLAR;
+                        re = CARET + DOT_STAR + Regex.Escape(body) + DOT_STAR + DOLLAR;
                         result = true;
                     }
                 }
@@ -280,8 +283,9 @@ namespace DirG
         }
 
         /// <summary>
-        /// A fallback that escapes ^, $ and . and turns ? into . and * into .*. It also turns "[!"
-        /// into "[^"; other characters, including brackets and backslashes, are copied as they are.
+        /// A fallback that escapes ^, $, ., (, ), {, }, | and + and turns ? into . and * into .*. It
+        /// also turns "[!" into "[^"; other characters, including brackets and backslashes, are
+        /// copied as they are.
         /// </summary>
         private void replaceWildCardsOneByOne(String sequence)
         {
@@ -295,9 +299,8 @@ namespace DirG
                 sample = sequence.Substring(i, 1);
                 if (BRACKET.CompareTo(sample) == 0)
                 {
-                    // Taking two characters here throws ArgumentOutOfRangeException when "[" is
-                    // the last character of the argument.
-                    bracket = sequence.Substring(i, 2); // [! combination or brackets next to each other
+                    // Two characters are taken only when a second one exists, so a trailing "[" is safe.
+                    bracket = (i + 1 < size) ? sequence.Substring(i, 2) : sample; // [! combination or brackets next to each other
                     if (BRACKET_EXCLAMATION.CompareTo(bracket) == 0)
                     {
                         construct.Append(BRACKET_CARET);
@@ -313,6 +316,7 @@ namespace DirG
                 else if (DOT.CompareTo(sample) == 0) construct.Append(BACKSLASH_DOT);
                 else if (QUESTION.CompareTo(sample) == 0) construct.Append(DOT);
                 else if (STAR.CompareTo(sample) == 0) construct.Append(DOT_STAR);
+                else if (OPERATORS.IndexOf(sample) >= 0) construct.Append(BACKSLASH + sample);
                 else construct.Append(sample);
             }
             construct.Append(DOLLAR);
@@ -331,7 +335,8 @@ namespace DirG
                 else if (typical(argument)) ;
                 else replaceWildCardsOneByOne(argument);
             }
-            else re = CARET + argument + DOLLAR; // basic wild card literal filename
+            else if (regularExpressionEnclosed(argument)) ;
+            else re = CARET + Regex.Escape(argument) + DOLLAR; // basic wild card literal filename
         }
         public bool metaCharacter() { return included; }
         public bool regularExpression() { return enclosed; }
