@@ -11,6 +11,8 @@ namespace Tests
         [Fact]
         public void ShowsTheLinesAndReloadsWhenAceChanges()
         {
+            // A month/day/year culture: a change within the same minute is still seen.
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
             using (Window w = new Window("first line\n" + new string('x', 120) + "\n"))
             {
                 string[] lines = w.Text.Split(new[] { "\r\n" }, System.StringSplitOptions.None);
@@ -127,6 +129,10 @@ namespace Tests
                 Assert.Equal(new[] { "0,0", x + ",0", x + "," + y, "0," + y, "" }, corners);
                 Assert.NotEqual("0", x);
                 Assert.NotEqual("0", y);
+                // A number too large for an int counts as none, and the window still opens.
+                r.Sh("sideace -c99999999999 > /dev/null 2>&1 & W=$(timeout 20 xdotool search --sync --onlyvisible --name '^SideAce$' | head -1); " +
+                    "echo $W; xdotool windowfocus --sync $W key F3; wait");
+                Assert.NotEqual("\n", r.Out);
             }
         }
 

@@ -141,10 +141,11 @@ namespace SideAce
             int limit = this.upperLimit - PLUS_SIZE;
             StringBuilder sb = new StringBuilder();
             string text;
+            StreamReader sr = null;
 
             try
             {
-                StreamReader sr = new StreamReader(
+                sr = new StreamReader(
                     path: ACE, encoding: encoding);
 
                 items.Clear();
@@ -179,6 +180,7 @@ namespace SideAce
             }
             catch (IOException e)
             {
+                if (sr != null) sr.Close();
                 Error.handler(e.ToString());
             }
 
@@ -292,16 +294,14 @@ namespace SideAce
 
             int seconds = default;
 
-            // 09月 22日 2023年 3日16:06:42
-            string s = dt.ToString();
+            // 2023/09/22 16:06:42
+            string s = dt.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 
             //  "22" のみを切り出します
             string day = s.Substring(8, 2);
 
-            // The day/hour/minute/second fields are cut from DateTime.ToString(), so the result
-            // depends on the current culture's date format; the fixed offsets 8 and 11 assume a
-            // layout like the sample above, and any other layout can make Substring throw or yield
-            // non-numbers.
+            // The day/hour/minute/second fields are cut from the fixed layout above, whatever the
+            // current culture, so the offsets 8 and 11 always fall on the day and the hour.
             position = s.IndexOf(GAP);
             previous = position + PLUS_SIZE;
 

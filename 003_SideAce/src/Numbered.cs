@@ -47,7 +47,7 @@ namespace SideAce
 		int converted_number = NOT_CONVERTED;	//  = -1
 		try {
 			converted_number = Convert.ToInt32(s);
-		} catch ( FormatException fe ) {
+		} catch ( Exception fe ) when (fe is FormatException || fe is OverflowException) {
 			Error.handler(Convert.ToString(fe));
 		}
 		return converted_number;

@@ -83,7 +83,12 @@ namespace SideAce
 					case "-p":
 						Process AcePDF = new Process();
 						AcePDF.StartInfo.FileName = "C:\\ZentaNo\\ZentaNo.pdf";
-						AcePDF.Start();
+						// A missing manual, or one with no program to open it, still lets ACE go.
+						try {
+							AcePDF.Start();
+						} catch ( System.ComponentModel.Win32Exception we ) {
+							Error.handler( we.ToString() );
+						}
 						deleteACE();
 						Environment.Exit(0);
 						break;
