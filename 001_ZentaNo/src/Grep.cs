@@ -448,12 +448,7 @@ namespace ZentaNo {
                 p.StartInfo.FileName = SIDE_ACE_EXE;
                 p.StartInfo.Arguments = NO_LOGO;
                 p.Start();
-            } catch (SecurityException e) {
-                tree = false;
-                if (loud) {
-                  Console.Error.WriteLine(e.ToString());
-                }
-            } catch (System.ComponentModel.Win32Exception e) {
+            } catch (Exception e) when (e is SecurityException || e is System.ComponentModel.Win32Exception) {
                 tree = false;
                 if (loud) {
                   Console.Error.WriteLine(e.ToString());

@@ -26,7 +26,6 @@ namespace ZentaNo {
     const String EMPTY = "";
     const String INSENSITIVE = "/i";
     const String OPERATORS = "(){}|+";
-    const String BACKSLASH = @"\";
     const String QUESTION = "?";
     const String SLASH = @"/";
     const String STAR = "*";
@@ -330,7 +329,7 @@ namespace ZentaNo {
           sb.Append(DOT_STAR);
         }
         else if(OPERATORS.IndexOf(s) >= 0) {
-          sb.Append(BACKSLASH + s);
+          sb.Append(Regex.Escape(s));
         }
         else {
           sb.Append(s);

@@ -34,7 +34,6 @@ namespace DirG
         private const string EMPTY = "";                // the quotes just contain nothing, nothing at all
         private const string INSENSITIVE = "/i";
         private const string OPERATORS = "(){}|+";        // regular expression operators a file name may hold
-        private const string BACKSLASH = "\\";               // put before an operator to make it literal
         private const string QUESTION = "?";            // represents any one character
         private const string SLASH = "/";               // regular expression meta characters starting and ending mark
         private const string STAR = "*";                // represents any characters, similar to ".*"
@@ -316,7 +315,7 @@ namespace DirG
                 else if (DOT.CompareTo(sample) == 0) construct.Append(BACKSLASH_DOT);
                 else if (QUESTION.CompareTo(sample) == 0) construct.Append(DOT);
                 else if (STAR.CompareTo(sample) == 0) construct.Append(DOT_STAR);
-                else if (OPERATORS.IndexOf(sample) >= 0) construct.Append(BACKSLASH + sample);
+                else if (OPERATORS.IndexOf(sample) >= 0) construct.Append(Regex.Escape(sample));
                 else construct.Append(sample);
             }
             construct.Append(DOLLAR);
