@@ -52,7 +52,7 @@ namespace ZentaNo {
 		/// failure and 6 for a security failure, as useDIR does.
 		/// </summary>
 		public int internalMethod(string wildcard) {
-			int    tree = SAFE_AND_SOUND;
+			int    status = SAFE_AND_SOUND;
 			string[] fileNames;
 			SearchOption searchOption;
 			StringBuilder buffer                       = new StringBuilder();
@@ -89,13 +89,13 @@ namespace ZentaNo {
 				output.Write(buffer.ToString());
 				output.Close();
 			} catch (SecurityException e) {
-				tree = SECURITY_ERROR;
+				status = SECURITY_ERROR;
 				Console.Error.WriteLine(e.ToString());
 			} catch (IOException e) {
-				tree = IO_ERROR;
+				status = IO_ERROR;
 				Console.Error.WriteLine(e.ToString());
 			}
-			return tree;
+			return status;
 		}
 	}
 }

@@ -316,22 +316,22 @@ namespace ZentaNo {
 
         private int after;
         private int before;
-        private int command = 1;
+        private int command = DIR;
         private int fieldWidth;
-        private int manager = 2;
-        private int manyTimes = 40;
-        private int maximumLineCount = 2147483647;
+        private int manager = MIXED_GREP;
+        private int manyTimes = MANY_TIMES;
+        private int maximumLineCount = MAXIMUM_LINE_COUNT;
         private int regularExpressionCount;
         private int ringCount = 1;
 
-        private string argument = "";
-        private string fileNameListText = "fileName.txt";
-        private string inputEncoding = "MS932";
-        private string label = "stdin";
-        private string patternSyntax = "no error";
-        private string re = "[01234][0-9] ";
-        private string regularExpressionText = "patterns.txt";
-        private string separator = ": ";
+        private string argument = EMPTY;
+        private string fileNameListText = FILE_NAME_LIST_TEXT;
+        private string inputEncoding = MS932;
+        private string label = STANDARD_INPUT;
+        private string patternSyntax = NO_ERROR;
+        private string re = REGULAR_EXPRESSION;
+        private string regularExpressionText = PATTERNS_TEXT;
+        private string separator = COLON_GAP;
         private string wildCards = "*.*";
 
         /// <summary>
@@ -339,18 +339,18 @@ namespace ZentaNo {
         /// missing file is not an error for File.Delete.
         /// </summary>
         private bool deleteFileNameText() {
-            bool tree = true;
+            bool success = true;
             try {
                 File.Delete(FILE_NAME_LIST_TEXT);
                 Thread.Sleep(WAITING_UNTIL_FILE_IS_DELETED);
             } catch (IOException e) {
-                tree = false;
+                success = false;
                 Error.handler(e.ToString());
                       if (loud) {
                         Console.Error.WriteLine("IOException e9");
                       }
             }
-            return tree;
+            return success;
         }
 
         /// <summary>
@@ -358,21 +358,21 @@ namespace ZentaNo {
         /// loud and 1 when quiet.
         /// </summary>
         private bool inquire(string encoding_method) {
-            bool tree = true;
+            bool success = true;
             try {
                 Encoding s = d[encoding_method];
             } catch (KeyNotFoundException e) {
-                tree = false;
+                success = false;
                 Error.handler(e.ToString());
                   if (loud) {
                     Console.Error.WriteLine("KeyNotFoundException e178");
-                    Environment.Exit(2);
+                    Environment.Exit(ERROR);
                   }
                   else {
                     Environment.Exit(OTHERWISE);
                   }
             }
-            return tree;
+            return success;
         }
 
         /// <summary>
@@ -384,7 +384,7 @@ namespace ZentaNo {
                  string f,
                  string fileNameListText
          ) {
-            bool tree = true;
+            bool success = true;
             try {
                 StreamWriter sw;
                 if (subdirectories) {
@@ -416,50 +416,50 @@ namespace ZentaNo {
                     sw.Close();
                 }
             } catch (IOException e) {
-                tree = false;
+                success = false;
                 Error.handler(e.ToString());
                   if (loud) {
                     Console.Error.WriteLine("IOException e10");
                   }
             }
-            return tree;
+            return success;
         }
 
         private bool preparingSeparateText() {
-            bool tree = true;
+            bool success = true;
             try {
                 StreamWriter sw = new StreamWriter(SEPARATE_TEXT, NO_APPENDING, Encoding.Default);
                 sw.Write(COLON_GAP);
                 sw.Close();
             } catch (IOException e) {
-                tree = false;
+                success = false;
                 Error.handler(e.ToString());
                   if (loud) {
                     Console.Error.WriteLine("IOException e11");
                   }
             }
-            return tree;
+            return success;
         }
 
         private bool sideAce() {
-            bool tree = true;
+            bool success = true;
             try {
                 Process p = new Process();
                 p.StartInfo.FileName = SIDE_ACE_EXE;
                 p.StartInfo.Arguments = NO_LOGO;
                 p.Start();
             } catch (Exception e) when (e is SecurityException || e is System.ComponentModel.Win32Exception) {
-                tree = false;
+                success = false;
                 if (loud) {
                   Console.Error.WriteLine(e.ToString());
                 }
             } catch (IOException e) {
-                tree = false;
+                success = false;
                 if (loud) {
                   Console.Error.WriteLine(e.ToString());
                 }
             }
-            return tree;
+            return success;
         }
 
         /// <summary>
@@ -467,7 +467,7 @@ namespace ZentaNo {
         /// example, a line reporting page 932 prints 932.
         /// </summary>
         private bool CHCP() {
-            bool tree = true;
+            bool success = true;
             try {
                 int c;
                 Process p = new Process();
@@ -486,21 +486,21 @@ namespace ZentaNo {
                 p.Close();
                 sw.Close();
             } catch (SecurityException e) {
-                tree = false;
+                success = false;
                 if (loud) {
                   Console.Error.WriteLine(e.ToString());
                 }
             } catch (IOException e) {
-                tree = false;
+                success = false;
                 if (loud) {
                   Console.Error.WriteLine(e.ToString());
                 }
             }
-            return tree;
+            return success;
         }
 
         private bool checkingCHCP_TEXT() {
-            bool tree = true;
+            bool success = true;
             try {
                 int i;
                 StreamReader sr = new StreamReader(CHCP_TEXT, Encoding.Default);
@@ -517,13 +517,13 @@ namespace ZentaNo {
                 Console.WriteLine();
                 sr.Close();
             } catch (IOException e) {
-                tree = false;
+                success = false;
                 Error.handler(e.ToString());
                   if (loud) {
                     Console.Error.WriteLine("IOException e16");
                   }
             }
-            return tree;
+            return success;
         }
 
         /// <summary>
@@ -531,18 +531,18 @@ namespace ZentaNo {
         /// throws FileNotFoundException, an IOException, which gives false.
         /// </summary>
         private bool tryToOpenHyphenFile(string s) {
-            bool tree = true;
+            bool success = true;
             try {
                 StreamReader sr = new StreamReader(s, Encoding.Default);
                 sr.Close();
             } catch (IOException e) {
-                tree = false;
+                success = false;
                 Error.handler(e.ToString());
                   if (loud) {
                     Console.Error.WriteLine("IOException e19");
                   }
             }
-            return tree;
+            return success;
         }
 
         /// <summary>
@@ -550,7 +550,7 @@ namespace ZentaNo {
         /// stays true once any file has a hit.
         /// </summary>
         private int asciiGrep(Perusable r) {
-            int tree = FOUND;
+            int status = FOUND;
             try {
                 string s;
                 StreamReader sr = new StreamReader(fileNameListText, Encoding.Default);
@@ -567,16 +567,16 @@ namespace ZentaNo {
                     Console.Error.WriteLine("IOException e20");
                     // With -q an I/O failure is reported as 0 or 1, depending on whether anything
                     // was found before it, rather than as 2.
-                    tree = ERROR;
+                    status = ERROR;
                   }
                   else if (found) {
-                    tree = SAFE_AND_SOUND;
+                    status = SAFE_AND_SOUND;
                   }
                   else {
-                    tree = OTHERWISE;
+                    status = OTHERWISE;
                   }
             }
-            return tree;
+            return status;
         }
 
         /// <summary>
@@ -586,7 +586,7 @@ namespace ZentaNo {
         /// </summary>
         private int binaryGrep(Perusable r) {
             Encoding decoding_method = d[inputEncoding];
-            int tree = FOUND;
+            int status = FOUND;
             try {
                 int j;
                 string s, u, t;
@@ -641,28 +641,28 @@ namespace ZentaNo {
                 Error.handler(e.ToString());
                   if (loud) {
                     Console.Error.WriteLine("IOException e21");
-                    tree = ERROR;
+                    status = ERROR;
                   }
                   else if (found) {
-                    tree = SAFE_AND_SOUND;
+                    status = SAFE_AND_SOUND;
                   }
                   else {
-                    tree = OTHERWISE;
+                    status = OTHERWISE;
                   }
             } catch (KeyNotFoundException e) {
                 Error.handler(e.ToString());
                   if (loud) {
                     Console.Error.WriteLine("KeyNotFoundException e22");
-                    tree = ERROR;
+                    status = ERROR;
                   }
                   else if (found) {
-                    tree = SAFE_AND_SOUND;
+                    status = SAFE_AND_SOUND;
                   }
                   else {
-                    tree = OTHERWISE;
+                    status = OTHERWISE;
                   }
             }
-            return tree;
+            return status;
         }
 
         /// <summary>
@@ -671,7 +671,7 @@ namespace ZentaNo {
         /// </summary>
         private int encodedGrep(Perusable r) {
             Encoding decoding_method = d[inputEncoding];
-            int tree = FOUND;
+            int status = FOUND;
             try {
                 int j;
                 string s, t;
@@ -693,28 +693,28 @@ namespace ZentaNo {
                 Error.handler(e.ToString());
                   if (loud) {
                     Console.Error.WriteLine("IOException e23");
-                    tree = ERROR;
+                    status = ERROR;
                   }
                   else if (found) {
-                    tree = SAFE_AND_SOUND;
+                    status = SAFE_AND_SOUND;
                   }
                   else {
-                    tree = OTHERWISE;
+                    status = OTHERWISE;
                   }
             } catch (KeyNotFoundException e) {
                 Error.handler(e.ToString());
                   if (loud) {
                     Console.Error.WriteLine("KeyNotFoundException e24");
-                    tree = ERROR;
+                    status = ERROR;
                   }
                   else if (found) {
-                    tree = SAFE_AND_SOUND;
+                    status = SAFE_AND_SOUND;
                   }
                   else {
-                    tree = OTHERWISE;
+                    status = OTHERWISE;
                   }
             }
-            return tree;
+            return status;
         }
 
         /// <summary>
@@ -724,7 +724,7 @@ namespace ZentaNo {
         /// </summary>
         private int mixedGrep(Perusable r) {
             Encoding decoding_method = d[inputEncoding];
-            int tree = FOUND;
+            int status = FOUND;
             try {
                 int j;
                 string s, u, t;
@@ -752,28 +752,28 @@ namespace ZentaNo {
                 Error.handler(e.ToString());
                   if (loud) {
                     Console.Error.WriteLine("IOException e25");
-                    tree = ERROR;
+                    status = ERROR;
                   }
                   else if (found) {
-                    tree = SAFE_AND_SOUND;
+                    status = SAFE_AND_SOUND;
                   }
                   else {
-                    tree = OTHERWISE;
+                    status = OTHERWISE;
                   }
             } catch (KeyNotFoundException e) {
                 Error.handler(e.ToString());
                   if (loud) {
                     Console.Error.WriteLine("KeyNotFoundException e26");
-                    tree = ERROR;
+                    status = ERROR;
                   }
                   else if (found) {
-                    tree = SAFE_AND_SOUND;
+                    status = SAFE_AND_SOUND;
                   }
                   else {
-                    tree = OTHERWISE;
+                    status = OTHERWISE;
                   }
             }
-            return tree;
+            return status;
         }
 
         /// <summary>
@@ -784,8 +784,7 @@ namespace ZentaNo {
         private int provideFileNameListText(bool subdirectories) {
             AceList a;
             int i = FOUND, maximum = FOUND;
-            string wild_cards = wildCards;
-            string[] s = wild_cards.Split(' ');
+            string[] s = wildCards.Split(' ');
             switch (command) {
                 case DIR:
                   i = useDIR();
@@ -858,16 +857,16 @@ namespace ZentaNo {
         /// is not caught.
         /// </summary>
         private int sequence_to_integer(string s) {
-            int tree = -OTHERWISE;
+            int result = NOT_CONVERTED;
             try {
-                tree = Convert.ToInt32(s);
-                return tree;
+                result = Convert.ToInt32(s);
+                return result;
             } catch (FormatException e) {
                 StreamWriter sw = new StreamWriter(ERROR_TEXT, NO_APPENDING, Encoding.Default);
                 sw.WriteLine(e.ToString());
                 sw.Close();
             }
-            return tree;
+            return result;
         }
 
         /// <summary>
@@ -878,7 +877,7 @@ namespace ZentaNo {
         /// </summary>
         public int run() {
             Elapse main_clock = new Elapse();
-            int i, tree = OTHERWISE;
+            int i, status = OTHERWISE;
             int j = FOUND;
             // This default matcher is always replaced by one of the branches below. It is only the
             // initial value.
@@ -1300,8 +1299,8 @@ namespace ZentaNo {
                         FileInfo fileNameList = new FileInfo(FILE_NAME_LIST_TEXT);
                         // FileInfo.Length throws FileNotFoundException, an IOException, for a
                         // missing file.
-                        long swimmingFish = fileNameList.Length;
-                        if (swimmingFish < TOO_SMALL) {
+                        long fileLength = fileNameList.Length;
+                        if (fileLength < TOO_SMALL) {
                             versionMessages(examples);
                             if (loud) {
                               Console.Error.WriteLine("fileLength < TOO_SMALL");
@@ -1341,7 +1340,7 @@ namespace ZentaNo {
                     }
                 }
                 FileStream fw;
-                int ifPossible = FOUND;
+                int tries = FOUND;
                 long length = FOUND;
                 // A listing made by an external command may still be being written. The file is
                 // polled every 100 ms until it is non-empty, for at most manyTimes + 1 tries,
@@ -1359,8 +1358,8 @@ namespace ZentaNo {
                         Error.handler(e.ToString());
                     }
                     Thread.Sleep(WAITING_FOR_A_FILE);
-                    ++ifPossible;
-                    if (ifPossible > manyTimes) {
+                    ++tries;
+                    if (tries > manyTimes) {
                         if (loud) {
                           Console.Error.WriteLine("fileLength < TOO_SMALL");
                           Environment.Exit(ERROR);
@@ -1471,23 +1470,23 @@ namespace ZentaNo {
             patternSyntax = r.pileOfErrorMessages();
             if (NO_ERROR.CompareTo(patternSyntax) == FOUND) {
                 if (found) {
-                  tree = SAFE_AND_SOUND;
+                  status = SAFE_AND_SOUND;
                 }
                 else {
-                  tree = OTHERWISE;
+                  status = OTHERWISE;
                 }
             }
             else if (loud) {
               Console.Error.WriteLine(patternSyntax);
-              tree = ERROR;
+              status = ERROR;
             }
             else if (found) {
-              tree = SAFE_AND_SOUND;
+              status = SAFE_AND_SOUND;
             }
             else {
-              tree = OTHERWISE;
+              status = OTHERWISE;
             }
-            return tree;
+            return status;
         }
 
         /// <summary>
@@ -1496,7 +1495,7 @@ namespace ZentaNo {
         /// failure.
         /// </summary>
         private int useDIR() {
-            int i, j = FOUND;
+            int status = FOUND;
             try {
                 int k;
                 Process p = new Process();
@@ -1520,18 +1519,17 @@ namespace ZentaNo {
                 p.Close();
                 sw.Close();
             } catch (SecurityException e) {
-                j = SECURITY_ERROR;
+                status = SECURITY_ERROR;
                 Console.Error.WriteLine(e.ToString());
             } catch (IOException e) {
-                j = IO_ERROR;
+                status = IO_ERROR;
                 Console.Error.WriteLine(e.ToString());
             }
-            i = j;
-            return i;
+            return status;
         }
 
         private int use_ls() {
-            int i, j = FOUND;
+            int status = FOUND;
             try {
                 int k;
                 Process p = new Process();
@@ -1557,14 +1555,13 @@ namespace ZentaNo {
                 p.Close();
                 sw.Close();
             } catch (SecurityException e) {
-                j = SECURITY_ERROR;
+                status = SECURITY_ERROR;
                 Console.Error.WriteLine(e.ToString());
             } catch (IOException e) {
-                j = IO_ERROR;
+                status = IO_ERROR;
                 Console.Error.WriteLine(e.ToString());
             }
-            i = j;
-            return i;
+            return status;
         }
 
         /// <summary>
@@ -1708,12 +1705,12 @@ namespace ZentaNo {
                 sb.Append("ZentaNo --help");
                 sb.Append(NEW_LINE);
             }
-            string oddOne = sb.ToString();
+            string messages = sb.ToString();
             if (loud) {
-              Console.Error.WriteLine(oddOne);
+              Console.Error.WriteLine(messages);
             }
             else {
-              Console.WriteLine(oddOne);
+              Console.WriteLine(messages);
             }
         }
 
@@ -1724,7 +1721,7 @@ namespace ZentaNo {
         /// and -f only take effect on pattern arguments that come after them.
         /// </summary>
         public string commandLine(string[] parameters) {
-            bool trueOrFalse = true;
+            bool patternExpected = true;
             bool showExamples = false;
             int index;
             Numbered x;
@@ -2063,17 +2060,17 @@ namespace ZentaNo {
                             // last one winning for wildCards.
                             argument = s;
                             if (listOfPatterns) {
-                                if (trueOrFalse) {
+                                if (patternExpected) {
                                   // A pattern-file name is unquoted but never anchored, so -x does
                                   // not alter it.
                                   regularExpressionText = trimming(argument, NEITHER_CARET_NOR_DOLLAR);
-                                  trueOrFalse = false;
+                                  patternExpected = false;
                                   continue;
                                 }
                             }
-                            else if (trueOrFalse) {
+                            else if (patternExpected) {
                                 re = trimming(argument, wholeLine);
-                                trueOrFalse = false;
+                                patternExpected = false;
                                 continue;
                             }
                             // Each file specification deletes the old name list and plans a new
@@ -2187,12 +2184,12 @@ namespace ZentaNo {
         /// gives ": ". When the read fails, the file is also recreated holding ": ".
         /// </summary>
         private string obtainSeparatorFromFile(string fileName) {
-            string oddOne = COLON_GAP;
+            string obtained = COLON_GAP;
             try {
                 StreamReader sr = new StreamReader(fileName, Encoding.Default);
-                oddOne = sr.ReadLine();
-                if (oddOne == null) {
-                  oddOne = COLON_GAP;
+                obtained = sr.ReadLine();
+                if (obtained == null) {
+                  obtained = COLON_GAP;
                 }
                 sr.Close();
             } catch (IOException e) {
@@ -2201,7 +2198,7 @@ namespace ZentaNo {
                 }
                 preparingSeparateText();
             }
-            return oddOne;
+            return obtained;
         }
 
         /// <summary>
@@ -2213,13 +2210,13 @@ namespace ZentaNo {
             bool blendingOptionParameters = false;
             int d;
             int length = arguments.Length;
-            int mathematicalOddity = CP_SIZE;
+            int parameterLength = CP_SIZE;
             int n = FOUND;
             // The output array is given fifty slots for each input argument, which leaves room for
             // bundles to expand. Unused slots stay null, and commandLine stops at the first null
             // or empty entry.
             int numberOfCharacters = 50 * length;
-            string oddest = EMPTY;
+            string character = EMPTY;
             string parameter = EMPTY;
             string[] blendingParameters = new string[numberOfCharacters];
             for (int i = FOUND; i < length; ++i) {
@@ -2261,33 +2258,33 @@ namespace ZentaNo {
                 else {
                     // Substring(0, 1) throws on an empty string; the empty-argument check above
                     // prevents that here.
-                    oddest = arguments[i].Substring(FOUND, OTHERWISE);
-                    if (HYPHEN.CompareTo(oddest) == FOUND) {
+                    character = arguments[i].Substring(FOUND, OTHERWISE);
+                    if (HYPHEN.CompareTo(character) == FOUND) {
                         parameter = arguments[i].Substring(OTHERWISE);
-                        mathematicalOddity = parameter.Length;
+                        parameterLength = parameter.Length;
                         // A lone option such as -c has a one-character parameter, so it is copied
                         // as it stands.
-                        if (mathematicalOddity == OTHERWISE) {
+                        if (parameterLength == OTHERWISE) {
                           blendingParameters[n++] = arguments[i];
                         }
                         else {
-                            oddest = arguments[i].Substring(OTHERWISE, OTHERWISE);
-                            if (HYPHEN.CompareTo(oddest) == FOUND) {
+                            character = arguments[i].Substring(OTHERWISE, OTHERWISE);
+                            if (HYPHEN.CompareTo(character) == FOUND) {
                               blendingParameters[n++] = arguments[i];
                             }
                             else {
                                 // The third character is read only when the argument is at least
                                 // three characters long. Two-character arguments never reach this
                                 // branch, because their parameter length is 1.
-                                oddest = arguments[i].Substring(CP_SIZE, OTHERWISE);
-                                d = N_0TO9.IndexOf(oddest);
+                                character = arguments[i].Substring(CP_SIZE, OTHERWISE);
+                                d = N_0TO9.IndexOf(character);
                                 if (d >= FOUND) {
                                   blendingParameters[n++] = arguments[i];
                                 }
                                 else if (! blendingOptionParameters) {
-                                    for (int j = FOUND; j < mathematicalOddity; ++j) {
-                                        oddest = parameter.Substring(j, OTHERWISE);
-                                        blendingParameters[n++] = HYPHEN + oddest;
+                                    for (int j = FOUND; j < parameterLength; ++j) {
+                                        character = parameter.Substring(j, OTHERWISE);
+                                        blendingParameters[n++] = HYPHEN + character;
                                     }
                                     blendingOptionParameters = true;
                                 }
@@ -2314,13 +2311,13 @@ namespace ZentaNo {
             int subtraction = length - CP_SIZE;
             string pointOfTheBeginning = a.Substring(FOUND, OTHERWISE);
             string pointOfTheEnd = a.Substring(pointOfEnd, OTHERWISE);
-            string oddOne = a;
+            string trimmed = a;
             if (QUOTE.CompareTo(pointOfTheEnd) == FOUND) {
                 if (QUOTE.CompareTo(pointOfTheBeginning) == FOUND) {
                     // For a string of length n, Substring(1, n - 2) drops the first and last
                     // characters. Example: 'ab' has length 4, so it keeps two characters and
                     // yields ab.
-                    oddOne = a.Substring(OTHERWISE, subtraction);
+                    trimmed = a.Substring(OTHERWISE, subtraction);
                 }
                 else {
                     pointOfTheBeginning = a.Substring(FOUND, CP_SIZE);
@@ -2329,34 +2326,34 @@ namespace ZentaNo {
                         // Keeps everything from index 1 and drops the last two characters, then
                         // adds a plain quote back. So the outer backslash-quote pair turns into
                         // quote characters at both ends.
-                        oddOne = a.Substring(OTHERWISE, subtraction - OTHERWISE) + QUOTE;
+                        trimmed = a.Substring(OTHERWISE, subtraction - OTHERWISE) + QUOTE;
                     }
                 }
             }
             if (beginningEnd) {
-                length = oddOne.Length;
+                length = trimmed.Length;
                 pointOfEnd = length - OTHERWISE;
-                pointOfTheBeginning = oddOne.Substring(FOUND, OTHERWISE);
-                pointOfTheEnd = oddOne.Substring(pointOfEnd, OTHERWISE);
+                pointOfTheBeginning = trimmed.Substring(FOUND, OTHERWISE);
+                pointOfTheEnd = trimmed.Substring(pointOfEnd, OTHERWISE);
                 // A pattern that already starts with a caret only gets a closing dollar, and one
                 // that already ends with a dollar only gets an opening caret. This way an existing
                 // anchor is never doubled.
                 if (CARET.CompareTo(pointOfTheBeginning) == FOUND) {
                     if (DOLLAR.CompareTo(pointOfTheEnd) != FOUND) {
-                      oddOne += DOLLAR;
+                      trimmed += DOLLAR;
                     }
                 }
                 else if (DOLLAR.CompareTo(pointOfTheEnd) == FOUND) {
-                  oddOne = CARET + oddOne;
+                  trimmed = CARET + trimmed;
                 }
                 else {
                   // The parentheses make the anchors cover every alternative. For example, a|b
                   // becomes ^(a|b)$ rather than ^a|b$, which would anchor only one side of each
                   // alternative.
-                  oddOne = CARET_PARENTHESIS + oddOne + CLOSE_DOLLAR;
+                  trimmed = CARET_PARENTHESIS + trimmed + CLOSE_DOLLAR;
                 }
             }
-            return oddOne;
+            return trimmed;
         }
     }
 }

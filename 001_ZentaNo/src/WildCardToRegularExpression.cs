@@ -106,7 +106,7 @@ namespace ZentaNo {
     /// </summary>
     Boolean headStarDotTail(String sequence) {
       Boolean result = false;
-      String head, body, tail;
+      String head, tail;
       Int32 index = sequence.IndexOf(STAR);
       if(index >= 0) {
         head = sequence.Substring(0, index);
