@@ -28,9 +28,9 @@ public class FileNumberLineLimitedTable : Perusable {
             s = name.Substring(i, ASCII_SIZE);
             each = ASCII_KATAKANA.IndexOf(s);
             if (0 <= each) {
-                count += 1 ;
+                count += ASCII_SIZE ;
             } else {
-                count += 2 ;
+                count += KANJI_SIZE ;
             }
         }
 

@@ -119,7 +119,7 @@ public class LineRing : Perusable {
                 }
             } else {
                 // Reports success if any hit occurred, even when its group was already printed.
-                found_after = (0 < found) ? true : false ;
+                found_after = 0 < found ;
             }
 
         } catch (InvalidOperationException e) {
@@ -208,7 +208,7 @@ public class LineRing : Perusable {
                     line = true;
                 }
             } else {
-                found_after = (0 < found) ? true : false ;
+                found_after = 0 < found ;
             }
 
         } catch (InvalidOperationException e) {
@@ -296,7 +296,7 @@ public class LineRing : Perusable {
                     line = true;
                 }
             } else {
-                found_after = (0 < found) ? true : false ;
+                found_after = 0 < found ;
             }
 
         } catch (InvalidOperationException e) {

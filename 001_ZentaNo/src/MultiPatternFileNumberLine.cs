@@ -33,7 +33,7 @@ namespace ZentaNo {
 			}
 			// After 40 failures the loop stops; the remaining slots keep the BELL regex.
 			int unableToCompiledPatterns = 0;
-			for (int j = 0; j < patternCount && unableToCompiledPatterns < 40; j++) {
+			for (int j = 0; j < patternCount && unableToCompiledPatterns < MANY_TIMES; j++) {
 				if (compiling(pattern[j])) {
 					compiled[j] = x;
 				} else {
@@ -42,10 +42,10 @@ namespace ZentaNo {
 					++unableToCompiledPatterns;
 				}
 			}
-			if (unableToCompiledPatterns == 40) {
+			if (unableToCompiledPatterns == MANY_TIMES) {
 				// patternCount is not read by the reading methods; they walk the whole compiled
 				// array.
-				patternCount = 40;
+				patternCount = MANY_TIMES;
 			}
 		}
 		public override bool reading() {

@@ -37,9 +37,9 @@ public class MultiPatternFileNumberLineLimitedTable : Perusable {
             s = name.Substring(i, ASCII_SIZE);
             each = ASCII_KATAKANA.IndexOf(s);
             if (0 <= each) {
-                count += 1 ;
+                count += ASCII_SIZE ;
             } else {
-                count += 2 ;
+                count += KANJI_SIZE ;
             }
         }
 

@@ -119,7 +119,7 @@ namespace ZentaNo
 
       int count = 0;
       // Compiling stops once 40 patterns have failed.
-      for (int nth = 0;  nth<patternCount && count<40;  nth++){
+      for (int nth = 0;  nth<patternCount && count<MANY_TIMES;  nth++){
         if (compiling(pattern[nth])) {
           compiled[nth] = x;
         }
@@ -129,8 +129,8 @@ namespace ZentaNo
           count++;
         }
       }
-      if (count == 40) {
-        patternCount = 40;
+      if (count == MANY_TIMES) {
+        patternCount = MANY_TIMES;
       }
     }
   }

@@ -52,7 +52,7 @@ namespace ZentaNo
 
             int j = 0;
             // After 40 bad patterns the loop stops, and any later slots keep the BELL regex.
-            for(int i = 0; i < this.patternCount && j < 40; i++){
+            for(int i = 0; i < this.patternCount && j < MANY_TIMES; i++){
                 if(base.compiling(pattern[i])) {
                     this.compiled[i] = this.x;
                 } else {
@@ -63,8 +63,8 @@ namespace ZentaNo
             }
             // patternCount is not read again after this loop, so this assignment does not shorten
             // the match loops. They still walk the whole compiled array.
-            if(j == 40) {
-                this.patternCount = 40;
+            if(j == MANY_TIMES) {
+                this.patternCount = MANY_TIMES;
             }
         }
 
@@ -177,7 +177,7 @@ namespace ZentaNo
                 } else {
                     // isFound can be false after a block already printed and reset, so the count
                     // decides the return value.
-                    isFound = (count > 0) ? true : false;
+                    isFound = count > 0;
                 }
             } catch(InvalidOperationException er) {
                 Error.handler(er.ToString());
@@ -262,7 +262,7 @@ namespace ZentaNo
                         haveShowedRing = true;
                     }
                 } else {
-                    isFound = (count > 0) ? true : false;
+                    isFound = count > 0;
                 }
             } catch(InvalidOperationException er) {
                 Error.handler(er.ToString());
@@ -344,7 +344,7 @@ namespace ZentaNo
                         haveShowedRing = true;
                     }
                 } else {
-                    isFound = (count > 0) ? true : false;
+                    isFound = count > 0;
                 }
             } catch(InvalidOperationException er) {
                 Error.handler(er.ToString());

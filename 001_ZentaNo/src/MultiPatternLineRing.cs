@@ -120,7 +120,7 @@ namespace ZentaNo {
         else {
           // Earlier hits may have been printed and then had result cleared. The count still
           // reports them as found.
-          result = (count > 0) ? true : false;
+          result = count > 0;
         }
       }
       catch(InvalidOperationException E) {
@@ -206,7 +206,7 @@ namespace ZentaNo {
           }
         }
         else {
-          result = (count > 0) ? true : false;
+          result = count > 0;
         }
       }
       catch(InvalidOperationException E) {
@@ -292,7 +292,7 @@ namespace ZentaNo {
           }
         }
         else {
-          result = (count > 0) ? true : false;
+          result = count > 0;
         }
       }
       catch(InvalidOperationException E) {
@@ -328,7 +328,7 @@ namespace ZentaNo {
         plus("ArgumentException e78");
       }
       Int32   errors = 0;
-      for(Int32 j = 0; j < patternCount && errors < 40; j++) {
+      for(Int32 j = 0; j < patternCount && errors < MANY_TIMES; j++) {
         if(compiling(pattern[j])) {
           compiled[j] = x;
         }
@@ -338,8 +338,8 @@ namespace ZentaNo {
           errors++;
         }
       }
-      if(errors == 40) {
-        patternCount = 40;
+      if(errors == MANY_TIMES) {
+        patternCount = MANY_TIMES;
       }
     }
   }

@@ -134,7 +134,7 @@ namespace ZentaNo {
         plus("ArgumentException e43");
       }
       Int32   errors = 0;
-      for(Int32 j = 0; j < patternCount && errors < 40; j++) {
+      for(Int32 j = 0; j < patternCount && errors < MANY_TIMES; j++) {
         if(compiling(pattern[j])) {
           compiled[j] = x;
         }
@@ -144,8 +144,8 @@ namespace ZentaNo {
           errors++;
         }
       }
-      if(errors == 40) {
-        patternCount = 40;
+      if(errors == MANY_TIMES) {
+        patternCount = MANY_TIMES;
       }
     }
   }

@@ -134,7 +134,7 @@ namespace ZentaNo
       }
 
       int count = 0;
-      for (int nth = 0;  nth<patternCount && count<40;  nth++){
+      for (int nth = 0;  nth<patternCount && count<MANY_TIMES;  nth++){
         if (compiling(pattern[nth])) {
           compiled[nth] = x;
         }
@@ -144,8 +144,8 @@ namespace ZentaNo
           count++;
         }
       }
-      if (count == 40) {
-        patternCount = 40;
+      if (count == MANY_TIMES) {
+        patternCount = MANY_TIMES;
       }
     }
   }

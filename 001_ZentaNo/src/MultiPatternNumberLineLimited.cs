@@ -148,7 +148,7 @@ namespace ZentaNo {
         plus("ArgumentException e159");
       }
       Int32   errors = 0;
-      for(Int32 j = 0; j < patternCount && errors < 40; j++) {
+      for(Int32 j = 0; j < patternCount && errors < MANY_TIMES; j++) {
         if(compiling(pattern[j])) {
           compiled[j] = x;
         }
@@ -158,8 +158,8 @@ namespace ZentaNo {
           errors++;
         }
       }
-      if(errors == 40) {
-        patternCount = 40;
+      if(errors == MANY_TIMES) {
+        patternCount = MANY_TIMES;
       }
     }
   }

@@ -105,11 +105,11 @@ public abstract class Perusable {
     public bool tooManyControlCharacters(string fileName)
     {
         // Stays false when the file cannot be read, so a read failure looks like a normal file.
-        bool earthWorm = false ;
+        bool tooMany = false ;
 
         try {
             // ファイルを読み、先頭2048バイトだけ調べる。
-            byte [] chx = File.ReadAllBytes(fileName);
+            byte [] bytes = File.ReadAllBytes(fileName);
 
             // 制御記号の数を数えるカウンタを初期化する。
             int controlCount = 0 ;
@@ -117,8 +117,8 @@ public abstract class Perusable {
 
             int i, j;
             // Stops at whichever comes first, 2048 bytes or the end of the file.
-            for (i = 0, j = chx.Length ; i < BEGINNING && i < j ; i++) {
-                switch (chx[i]) {
+            for (i = 0, j = bytes.Length ; i < BEGINNING && i < j ; i++) {
+                switch (bytes[i]) {
                     case 0x00 : controlCount++ ; break ;
                     case 0x01 : controlCount++ ; break ;
                     case 0x02 : controlCount++ ; break ;
@@ -157,18 +157,18 @@ public abstract class Perusable {
                     default   : normalCount++ ; break ;
                 }
             }
-            double cc = (double)controlCount ;
-            double nc = (double)( controlCount + normalCount ) ;
+            double cc = controlCount ;
+            double nc = controlCount + normalCount ;
             // For an empty file nc is 0, so rate becomes NaN and the comparison below is false.
             rate = cc / nc ;
             if (rate > THRESHOLD)
-                earthWorm = true ;
+                tooMany = true ;
         } catch (IOException e) {
             plus("IOException e46") ;
             Error.handler(e.ToString()) ;
         }
 
-        return earthWorm ;
+        return tooMany ;
     }
 
     /// <summary>

@@ -34,7 +34,7 @@ class TimeName {
             // next serial is 0.
             result = Convert.ToInt32(s) ;
         } catch (FormatException e) {
-            Error.handler(e.ToString()); ;
+            Error.handler(e.ToString());
             error = "FormatException e49";
         }
 
@@ -75,7 +75,7 @@ class TimeName {
             singleton.setTo(number) ;
 
         } catch (IOException e){
-            Error.handler(e.ToString()); ;
+            Error.handler(e.ToString());
             zeroSerialNumber() ;
         }
     }
@@ -106,7 +106,7 @@ class TimeName {
         } catch (IOException e){
             success = false ;
 
-            Error.handler(e.ToString()); ;
+            Error.handler(e.ToString());
             error = "IOException e51";
         }
 
@@ -182,7 +182,7 @@ class TimeName {
         } catch (IOException e){
             success = false ;
 
-            Error.handler(e.ToString()); ;
+            Error.handler(e.ToString());
             error = "IOException e52";
         }
 

@@ -24,7 +24,7 @@ namespace ZentaNo {
 		private bool   showRegularExpression;
 		private Regex  compiled;
 		private string argument;
-		private string fileNameListText                  = "fileName.txt";
+		private string fileNameListText                  = FILE_NAME_LIST_TEXT;
 		private string USER_DIRECTORY;
 
 		public UnixNotationAdapter(string f, string a, bool l, bool s) {

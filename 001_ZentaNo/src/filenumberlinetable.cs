@@ -21,12 +21,12 @@ public class FileNumberLineTable : Perusable{
 		string	name
 	) {
 		int	width	= 0;
-		int	dummy;
+		int	each;
 		for(int	i=0; i<name.Length; i++) {
-			string	dummyPattern	= name.Substring(i, 1);
-			dummy = ASCII_KATAKANA.IndexOf(dummyPattern);
-			if(dummy >= 0) width++;
-			else width += 2;
+			string	character	= name.Substring(i, ASCII_SIZE);
+			each = ASCII_KATAKANA.IndexOf(character);
+			if(each >= 0) width++;
+			else width += KANJI_SIZE;
 		}
 		return	width;
 	}
@@ -37,12 +37,12 @@ public class FileNumberLineTable : Perusable{
 		string	line
 	) {
 	string	number	= lineNumber.ToString();
-	int	separatorSize	= number.Length;
+	int	numberLength	= number.Length;
 	// Cells left for the name and space once the number is placed; may be zero or negative.
-	int	forwardColumn	= column - separatorSize;
-	int	backwardColumn	= column - separatorSize - nameLength;
+	int	forwardColumn	= column - numberLength;
+	int	backwardColumn	= column - numberLength - nameLength;
 	// Width needed for the full name, one space and the number.
-	int	nameToStartColumn	= nameLength + 1 + separatorSize;
+	int	nameToStartColumn	= nameLength + 1 + numberLength;
 	string	result	;
 	int	startChar	;
 	string	fileNameSpace	;
@@ -52,7 +52,7 @@ public class FileNumberLineTable : Perusable{
 		result = name + wideSpace.Substring(nameLength, backwardColumn) + number +
 			separator + line;
 	}
-	else if(separatorSize < column) {
+	else if(numberLength < column) {
 		fileNameSpace = name + " ";
 		startChar = fileNameSpace.Length - forwardColumn;
 		if(startChar < 0) startChar = 0;
@@ -61,7 +61,7 @@ public class FileNumberLineTable : Perusable{
 	else {
 		// Number alone is wider than column: keep its last column digits, dropping the leading
 		// ones.
-		startChar = separatorSize - column;
+		startChar = numberLength - column;
 		result = number.Substring(startChar) + separator + line;
 	}
 	return	result;

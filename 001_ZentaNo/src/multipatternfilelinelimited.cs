@@ -145,7 +145,7 @@ public MultiPatternFileLineLimited(
 
 		int patternCounter	= 0;
 		// Stops after 40 patterns fail to compile; later slots keep the BELL regex.
-		for(int i=0; i<patternCount && patternCounter < 40; i++) {
+		for(int i=0; i<patternCount && patternCounter < MANY_TIMES; i++) {
 		if(compiling(pattern[i]) == true) {
 			compiled[i] = x;}
 		else {
@@ -155,8 +155,8 @@ public MultiPatternFileLineLimited(
 		}
 		}
 
-		if(patternCounter == 40) {
-		    patternCount = 40;
+		if(patternCounter == MANY_TIMES) {
+		    patternCount = MANY_TIMES;
 		}
 	}
 }

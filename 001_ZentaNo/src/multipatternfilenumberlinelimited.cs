@@ -158,7 +158,7 @@ try {
 
 		int patternCounter	= 0;
 		// Stops after 40 failed compilations; later slots keep the BELL regex.
-		for(int i=0; i<patternCount && patternCounter < 40; i++) {
+		for(int i=0; i<patternCount && patternCounter < MANY_TIMES; i++) {
 		if(compiling(pattern[i]) == true) {
 			compiled[i] = x;}
 		else {
@@ -169,8 +169,8 @@ try {
 		}
 
 		// Forty failures clamp patternCount to 40.
-		if(patternCounter == 40) {
-		    patternCount = 40;
+		if(patternCounter == MANY_TIMES) {
+		    patternCount = MANY_TIMES;
 		}
 	}
 

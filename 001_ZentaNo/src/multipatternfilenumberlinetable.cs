@@ -26,12 +26,12 @@ public class MultiPatternFileNumberLineTable : Perusable {
 	string	name
     ) {
 	int	width	= 0;
-	int	dummy;
+	int	each;
 	for(int	i=0; i<name.Length; i++) {
-		string	dummyPattern	= name.Substring(i, 1);
-		dummy = ASCII_KATAKANA.IndexOf(dummyPattern);
-		if(dummy >= 0) width++;
-		else width += 2;
+		string	character	= name.Substring(i, ASCII_SIZE);
+		each = ASCII_KATAKANA.IndexOf(character);
+		if(each >= 0) width++;
+		else width += KANJI_SIZE;
 	}
 	return	width;
     }
@@ -42,11 +42,11 @@ public class MultiPatternFileNumberLineTable : Perusable {
 	string	line
     ) {
 	string	number	= lineNumber.ToString();
-	int	separatorSize	= number.Length;
-	int	forwardColumn	= column - separatorSize;
-	int	backwardColumn	= column - separatorSize - nameLength;
+	int	numberLength	= number.Length;
+	int	forwardColumn	= column - numberLength;
+	int	backwardColumn	= column - numberLength - nameLength;
 	// Cells for the full name, a space and the number; below column the name is shown whole.
-	int	nameToStartColumn	= nameLength + 1 + separatorSize;
+	int	nameToStartColumn	= nameLength + 1 + numberLength;
         string	result	;
         int startChar;
         string fileNameSpace;
@@ -57,7 +57,7 @@ public class MultiPatternFileNumberLineTable : Perusable {
 		result = name + wideSpace.Substring(nameLength, backwardColumn) + number +
 			separator + line;
 	}
-	else if(separatorSize < column) {
+	else if(numberLength < column) {
 		// Only the right end of name plus a space is kept, so the number still ends at column.
 		fileNameSpace = name + " ";
 		startChar = fileNameSpace.Length - forwardColumn;
@@ -66,7 +66,7 @@ public class MultiPatternFileNumberLineTable : Perusable {
 	}
 	else {
 		// Keeps the last column digits when the number is wider than column.
-		startChar = separatorSize - column;
+		startChar = numberLength - column;
 		result = number.Substring(startChar) + separator + line;
 	}
         return	result;
@@ -202,7 +202,7 @@ public override  bool reading(
 
 		int patternCounter	= 0;
 		// At most 40 failed compilations are tolerated; remaining slots keep the BELL regex.
-		for(int i=0; i<patternCount && patternCounter < 40; i++) {
+		for(int i=0; i<patternCount && patternCounter < MANY_TIMES; i++) {
 		if(compiling(pattern[i]) == true) {
 			compiled[i] = x;}
 		else {
@@ -212,8 +212,8 @@ public override  bool reading(
 		}
 		}
 
-		if(patternCounter == 40) {
-		    patternCount = 40;
+		if(patternCounter == MANY_TIMES) {
+		    patternCount = MANY_TIMES;
 		}
 	}
 }

@@ -122,7 +122,7 @@ try {
 
 		int patternCounter	= 0;
 		// At most 40 failed compilations; later slots keep the BELL regex.
-		for(int i=0; i<patternCount && patternCounter < 40; i++) {
+		for(int i=0; i<patternCount && patternCounter < MANY_TIMES; i++) {
 		if(compiling(pattern[i]) == true) {
 			compiled[i] = x;}
 		else {
@@ -132,8 +132,8 @@ try {
 		}
 		}
 
-		if(patternCounter == 40) {
-		    patternCount = 40;
+		if(patternCounter == MANY_TIMES) {
+		    patternCount = MANY_TIMES;
 		}
 	}
 

@@ -134,7 +134,7 @@ try {
 
 		int patternCounter	= 0;
 		// Compilation stops after 40 failures; remaining slots keep the BELL regex.
-		for(int i=0; i<patternCount && patternCounter < 40; i++) {
+		for(int i=0; i<patternCount && patternCounter < MANY_TIMES; i++) {
 		if(compiling(pattern[i]) == true) {
 			compiled[i] = x;}
 		else {
@@ -145,8 +145,8 @@ try {
 		}
 
 		// Forty failures clamp patternCount to 40.
-		if(patternCounter == 40) {
-		    patternCount = 40;
+		if(patternCounter == MANY_TIMES) {
+		    patternCount = MANY_TIMES;
 		}
 	}
 }

@@ -32,13 +32,13 @@ class Numbered {
 	) {
 		int	full_length	= full.Length;
 		int	leading_numbers_length;
-		int	dummy;
+		int	digit;
 		for(leading_numbers_length = 0;
 			leading_numbers_length < full_length;
 				leading_numbers_length++) {
-		string	dummy_pattern	= full.Substring(leading_numbers_length, 1);
-		dummy	= N_0TO9.IndexOf(dummy_pattern);
-		if( dummy < 0) {
+		string	word	= full.Substring(leading_numbers_length, 1);
+		digit	= N_0TO9.IndexOf(word);
+		if( digit < 0) {
 			break;
 		}
 		}
@@ -71,15 +71,15 @@ class Numbered {
 	) {
 	int	full_length	= full.Length;
 	int	trailing_numbers_length;
-	int	dummy;
-	int	dummy1;
+	int	digit;
+	int	position;
 	for(trailing_numbers_length = 0;
 		trailing_numbers_length < full_length;
 			trailing_numbers_length++) {
-		dummy1 = full_length - 1 - trailing_numbers_length;
-		string	dummyPattern	= full.Substring(dummy1, 1);
-		dummy	= N_0TO9.IndexOf(dummyPattern);
-		if( dummy < 0) {
+		position = full_length - 1 - trailing_numbers_length;
+		string	word	= full.Substring(position, 1);
+		digit	= N_0TO9.IndexOf(word);
+		if( digit < 0) {
 			break;
 		}
 	}
