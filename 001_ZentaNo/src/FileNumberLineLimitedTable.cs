@@ -66,7 +66,7 @@ public class FileNumberLineLimitedTable : Perusable {
         int restField = (column - length - nameLength)     ;
         // 1                                      8 - 1 - 6
 
-        int wholeField = nameLength + 1 + length ;
+        int wholeField = nameLength + GAP_SIZE + length ;
 
         string subject ;
         // Fits: pads with spaces, e.g. column 8, name width 2, number "12" gives 8 - 2 - 2 = 4

@@ -72,7 +72,7 @@ public class MultiPatternFileNumberLineLimitedTable : Perusable {
         int restField = (column - length - nameLength)     ;
         // 1                                      8 - 1 - 6
 
-        int wholeField = nameLength + 1 + length ;
+        int wholeField = nameLength + GAP_SIZE + length ;
 
         string subject ;
         if (wholeField < column) {

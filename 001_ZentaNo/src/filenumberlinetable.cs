@@ -42,7 +42,7 @@ public class FileNumberLineTable : Perusable{
 	int	forwardColumn	= column - numberLength;
 	int	backwardColumn	= column - numberLength - nameLength;
 	// Width needed for the full name, one space and the number.
-	int	nameToStartColumn	= nameLength + 1 + numberLength;
+	int	nameToStartColumn	= nameLength + GAP_SIZE + numberLength;
 	string	result	;
 	int	startChar	;
 	string	fileNameSpace	;

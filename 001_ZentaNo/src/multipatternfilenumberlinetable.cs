@@ -46,7 +46,7 @@ public class MultiPatternFileNumberLineTable : Perusable {
 	int	forwardColumn	= column - numberLength;
 	int	backwardColumn	= column - numberLength - nameLength;
 	// Cells for the full name, a space and the number; below column the name is shown whole.
-	int	nameToStartColumn	= nameLength + 1 + numberLength;
+	int	nameToStartColumn	= nameLength + GAP_SIZE + numberLength;
         string	result	;
         int startChar;
         string fileNameSpace;
