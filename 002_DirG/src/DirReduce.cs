@@ -6,32 +6,32 @@ namespace DirG
 {
     /// <summary>
     /// Prints the full path of every file whose name matches the wildcard, one a line, through
-    /// every subdirectory, or in the current directory alone when verge (-g) is set; the output can
-    /// serve as ZentaNo's fileName.txt.
+    /// every subdirectory, or in the current directory alone when reduceToCurrentDirectory (-g) is
+    /// set; the output can serve as ZentaNo's fileName.txt.
     /// </summary>
     class DirReduce
     {
         private const string ALL_FILES = "*";
         private const string REGULAR_EXPRESSION_COLON = "Regular expression: ";
 
-        private bool relibrary;                         // --re, show the converted expression first
-        private bool verge;                             // -g, keep to the current directory
+        private bool reduceToCurrentDirectory;          // -g, keep to the current directory
+        private bool showRegularExpression;             // --re, show the converted expression first
         private string wildcard;
 
-        public DirReduce(string wildcard, bool verge, bool relibrary)
+        public DirReduce(string wildcard, bool reduceToCurrentDirectory, bool showRegularExpression)
         {
             // No wildcard at all counts as a star, so "DirG -g" lists every file here.
             if (String.IsNullOrEmpty(wildcard)) wildcard = ALL_FILES;
             this.wildcard = wildcard;
-            this.verge = verge;
-            this.relibrary = relibrary;
+            this.reduceToCurrentDirectory = reduceToCurrentDirectory;
+            this.showRegularExpression = showRegularExpression;
         }
 
         public void run()
         {
             Regex compiled;
             WildCardToRegularExpression card = new WildCardToRegularExpression(wildcard);
-            if (relibrary) Console.WriteLine(REGULAR_EXPRESSION_COLON + card.converted());
+            if (showRegularExpression) Console.WriteLine(REGULAR_EXPRESSION_COLON + card.converted());
             try
             {
                 if (card.caseSensitive()) compiled = new Regex(card.converted());
@@ -44,7 +44,7 @@ namespace DirG
             }
             // A lone dot walks every subdirectory even under -g.
             SearchOption option = SearchOption.AllDirectories;
-            if (verge && !card.throughSubdirectories()) option = SearchOption.TopDirectoryOnly;
+            if (reduceToCurrentDirectory && !card.throughSubdirectories()) option = SearchOption.TopDirectoryOnly;
             string[] files = Directory.GetFiles(Directory.GetCurrentDirectory(), ALL_FILES, option);
             Array.Sort(files, StringComparer.Ordinal);
             foreach (string file in files)

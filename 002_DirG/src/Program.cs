@@ -7,10 +7,10 @@ namespace DirG
     {
         static void Main(string[] args)
         {
-            bool equals = true;
+            bool examples = true;
             bool loud = true;
-            bool relibrary = false;
-            bool verge = false;
+            bool showRegularExpression = false;
+            bool reduceToCurrentDirectory = false;
             bool version = false;
             string wildcard = "";
             foreach (string arg in args)
@@ -21,10 +21,10 @@ namespace DirG
                 switch (arg)
                 {
                     case "-g":
-                        verge = true;
+                        reduceToCurrentDirectory = true;
                         break;
                     case "--help":
-                        // Help leaves equals true, so the usage examples are printed; --version
+                        // Help leaves examples true, so the usage examples are printed; --version
                         // and -V clear it and print only the version line.
                         version = true;
                         break;
@@ -32,14 +32,14 @@ namespace DirG
                         loud = false;
                         break;
                     case "--re":
-                        relibrary = true;
+                        showRegularExpression = true;
                         break;
                     case "--version":
-                        equals = false;
+                        examples = false;
                         version = true;
                         break;
                     case "-V":
-                        equals = false;
+                        examples = false;
                         version = true;
                         break;
                     // Anything that is not a known switch becomes the pattern, and a later one
@@ -53,12 +53,12 @@ namespace DirG
             // normally and 1 under -q.
             if (version)
             {
-                versionMessages(equals, loud);
+                versionMessages(examples, loud);
                 if (loud) Environment.Exit(2);
                 else Environment.Exit(1);
             }
-            DirReduce library = new DirReduce(wildcard, verge, relibrary);
-            library.run();
+            DirReduce dirReduce = new DirReduce(wildcard, reduceToCurrentDirectory, showRegularExpression);
+            dirReduce.run();
         }
         private static void versionMessages(bool examples, bool loud)
         {

@@ -11,8 +11,8 @@ namespace DirG
     /// </summary>
     class WildCardToRegularExpression
     {
-        private string re = "";                         // regular expression converted (or already a regular expression)
-        private string sequence_of_dots = "";
+        private string re = EMPTY;                      // regular expression converted (or already a regular expression)
+        private string sequence_of_dots = EMPTY;
 
         // constants //////////////////////////////////////////////////////////////////
 
