@@ -68,7 +68,7 @@ namespace SideAce
         private Dictionary<string, Encoding> d = new Dictionary<string, Encoding>();
         private Encoding FILE_ENCODING = Encoding.Default;
         private int written;
-        private int cornerNumber = ENCODE_UTF_8;
+        private int cornerNumber = DIAGONAL;
         private int encodeNumber = ENCODE_UTF_8;
         private int header = HEAD;
         private int upperLimit = (int)UPPER_LIMIT;
@@ -172,11 +172,10 @@ namespace SideAce
                     count++;
                 }
                 sr.Close();
-                string source = sb.ToString();
-                textBox1.Text = source;
+                textBox1.Text = sb.ToString();
                 flag = true;
-                this.textBox1.SelectionStart = default;
-                this.textBox1.SelectionLength = default;
+                this.textBox1.SelectionStart = 0;
+                this.textBox1.SelectionLength = 0;
             }
             catch (IOException e)
             {
@@ -204,7 +203,7 @@ namespace SideAce
                 foreach (string text in items)
                 {
                     bytes = encoding.GetBytes(text);
-                    fs.Write(bytes, default, bytes.Length);
+                    fs.Write(bytes, 0, bytes.Length);
                     // Lines are written with a bare LF whatever line endings the file had when
                     // read.
                     fs.WriteByte(NEW_LINE);
@@ -233,9 +232,7 @@ namespace SideAce
             // UPPER_LIMIT (81) columns; e.g. width 677 gives (677-38)*81/639 = 81.
             double rate = left * UPPER_LIMIT / left_edge;
 
-            int scalar = (int)rate;
-
-            return scalar;
+            return (int)rate;
         }
 
         /***********************************************
@@ -251,9 +248,7 @@ namespace SideAce
             // BOTTOM_ROW (26) rows; e.g. height 491 gives (491-130)*26/361 = 26.
             double rate = top * BOTTOM_ROW / top_value;
 
-            int scalar = (int)rate;
-
-            return scalar;
+            return (int)rate;
         }
 
         /***********************************************
@@ -292,7 +287,7 @@ namespace SideAce
             DateTime dt = File.GetLastWriteTime(ACE);
             int position, previous;
 
-            int seconds = default;
+            int seconds = 0;
 
             // 2023/09/22 16:06:42
             string s = dt.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
@@ -357,12 +352,12 @@ namespace SideAce
         {
             int length = line.Length;
             int size;
-            int sum = default;
+            int sum = 0;
 
             string word = EMPTY;
             string sequence = EMPTY;
 
-            for (int index = default; index < length; index++)
+            for (int index = 0; index < length; index++)
             {
                 // Width is counted per UTF-16 char: ASCII and half-width katakana take one column,
                 // anything else two, matching a fixed-width Japanese font.
@@ -461,7 +456,7 @@ namespace SideAce
                     {
                         continue;
                     }
-                    this.cornerNumber = ENCODE_UTF_8;
+                    this.cornerNumber = DIAGONAL;
                 }
 
                 index = v.IndexOf(ENCODE);
@@ -494,32 +489,32 @@ namespace SideAce
             // bottom.
             switch (this.cornerNumber)
             {
-                case PLUS_SIZE:
-                    this.Left = default;
-                    this.Top = default;
+                case 1:
+                    this.Left = 0;
+                    this.Top = 0;
                     break;
-                case KANJI_SIZE:
+                case 2:
                     this.Left = mainWidth - this.Width;
-                    this.Top = default;
+                    this.Top = 0;
                     break;
-                case ENCODE_UTF_8:
+                case DIAGONAL:
                     this.Left = mainWidth - this.Width;
                     this.Top = mainHeight - this.Height;
                     break;
                 case 4:
-                    this.Left = default;
+                    this.Left = 0;
                     this.Top = mainHeight - this.Height;
                     break;
                 default:
-                    this.Left = (mainWidth - this.Width) / KANJI_SIZE;
-                    this.Top = (mainHeight - this.Height) / KANJI_SIZE;
+                    this.Left = (mainWidth - this.Width) / 2;
+                    this.Top = (mainHeight - this.Height) / 2;
                     break;
             }
         }
 
         private void layout()
         {
-            this.textBox1.Left = default;
+            this.textBox1.Left = 0;
             this.textBox1.Top = MENU_HEIGHT;
             this.textBox1.Width = ClientRectangle.Width;
             this.textBox1.Height = ClientRectangle.Height - MENU_HEIGHT - STATUS_BAR_HEIGHT;
@@ -544,8 +539,8 @@ namespace SideAce
 
             // The window must be in the Normal state, or the new bounds would not take effect.
             this.WindowState = FormWindowState.Normal;
-            this.Left = default;
-            this.Top = default;
+            this.Left = 0;
+            this.Top = 0;
             this.Height = mainHeight;
             this.Width = mainWidth;
         }

@@ -114,11 +114,11 @@ namespace SideAce
 		return sequence_to_integer(s);
 	}
 	public int subnumber() {
-		int sequence_to_integer = NOT_CONVERTED;
+		int converted_number = NOT_CONVERTED;
 		if (trimmed) {
-			sequence_to_integer = this.sequence_to_integer(st);
+			converted_number = sequence_to_integer(st);
 		}
-		return sequence_to_integer;
+		return converted_number;
 	}
 	}
 }
