@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Security;
-using System.Text; 
+using System.Text;
 using System.Text.RegularExpressions;
 
 namespace ZentaNo {
@@ -22,8 +22,7 @@ namespace ZentaNo {
 
 		private bool   showRegularExpression;
 		private bool   subdirectories;
-		private Regex  compiled;
-		private string fileNameListText                  = "fileName.txt";
+		private string fileNameListText;
 
 		public AceList(string f, string a, bool r, bool s, bool d) {
 			// The wildcard a is handed over again to internalMethod, which converts it; Grep's
@@ -32,21 +31,6 @@ namespace ZentaNo {
 			showRegularExpression = s;
 			subdirectories = d;
 		}
-		private bool fileExpressedAsRegularExpression(string re, bool case_sensitive) {
-			bool perfect = true;
-			try {
-				if (case_sensitive) {
-					compiled = new Regex(re);
-				} else {
-					compiled = new Regex(re, RegexOptions.IgnoreCase);
-				}
-			} catch (ArgumentException e) {
-				Error.handler(e.ToString());
-				Console.Error.WriteLine("ArgumentException e57");
-				perfect = false;
-			}
-			return perfect;
-		}
 		/// <summary>
 		/// Returns 0 when the list is written, 3 for a wildcard that does not compile, 5 for an I/O
 		/// failure and 6 for a security failure, as useDIR does.
@@ -54,6 +38,7 @@ namespace ZentaNo {
 		public int internalMethod(string wildcard) {
 			int    status = SAFE_AND_SOUND;
 			string[] fileNames;
+			Regex compiled;
 			SearchOption searchOption;
 			StringBuilder buffer                       = new StringBuilder();
 			WildCardToRegularExpression cardToRegular  = new WildCardToRegularExpression(wildcard);
@@ -62,7 +47,15 @@ namespace ZentaNo {
 				Console.Write(REGULAR_EXPRESSION_COLON);
 				Console.WriteLine(cardToRegular.converted());
 			}
-			if (! fileExpressedAsRegularExpression(cardToRegular.converted(), cardToRegular.caseSensitive())) {
+			try {
+				if (cardToRegular.caseSensitive()) {
+					compiled = new Regex(cardToRegular.converted());
+				} else {
+					compiled = new Regex(cardToRegular.converted(), RegexOptions.IgnoreCase);
+				}
+			} catch (ArgumentException e) {
+				Error.handler(e.ToString());
+				Console.Error.WriteLine("ArgumentException e57");
 				return REGEX_ERROR;
 			}
 			try {
@@ -85,7 +78,7 @@ namespace ZentaNo {
 						buffer.Append(NEW_LINE);
 					}
 				}
-				StreamWriter output = new StreamWriter(fileNameListText, APPENDING, System.Text.Encoding.Default);
+				StreamWriter output = new StreamWriter(fileNameListText, APPENDING, Encoding.Default);
 				output.Write(buffer.ToString());
 				output.Close();
 			} catch (SecurityException e) {

@@ -73,11 +73,7 @@ namespace ZentaNo
             // adds to lineCount and keeps hit set without restarting iAfter.
             m = x.Match(line);
             if (inverted^m.Success) {
-              // A hit on the line that closed a block goes back into the window emptied after it.
-              if (!ring.Contains(line)) {
-                ring.Dequeue();
-                ring.Enqueue(line);
-              }
+              keepingHit(ring, line);
               hit = true;
               reserved = false;
               lineCount++;
@@ -156,11 +152,7 @@ namespace ZentaNo
             }
             m = x.Match(line);
             if (inverted^m.Success) {
-              // A hit on the line that closed a block goes back into the window emptied after it.
-              if (!ring.Contains(line)) {
-                ring.Dequeue();
-                ring.Enqueue(line);
-              }
+              keepingHit(ring, line);
               hit = true;
               reserved = false;
               lineCount++;
@@ -236,11 +228,7 @@ namespace ZentaNo
             }
             m = x.Match(line);
             if (inverted^m.Success) {
-              // A hit on the line that closed a block goes back into the window emptied after it.
-              if (!ring.Contains(line)) {
-                ring.Dequeue();
-                ring.Enqueue(line);
-              }
+              keepingHit(ring, line);
               hit = true;
               reserved = false;
               lineCount++;

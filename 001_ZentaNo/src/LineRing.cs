@@ -81,12 +81,7 @@ public class LineRing : Perusable {
                     m = x.Match(lineString);
 
                     if (inverted ^ m.Success) {
-                        // A hit on the line that closed a group goes back into the window emptied
-                        // after it.
-                        if (! ring.Contains(lineString)) {
-                            ring.Dequeue();
-                            ring.Enqueue(lineString);
-                        }
+                        keepingHit(ring, lineString);
                         found_after = true;
                         line = false;
                         found++;
@@ -172,12 +167,7 @@ public class LineRing : Perusable {
                     m = x.Match(lineString);
 
                     if (inverted ^ m.Success) {
-                        // A hit on the line that closed a group goes back into the window emptied
-                        // after it.
-                        if (! ring.Contains(lineString)) {
-                            ring.Dequeue();
-                            ring.Enqueue(lineString);
-                        }
+                        keepingHit(ring, lineString);
                         found_after = true;
                         line = false;
                         found++;
@@ -260,12 +250,7 @@ public class LineRing : Perusable {
                     m = x.Match(lineString);
 
                     if (inverted ^ m.Success) {
-                        // A hit on the line that closed a group goes back into the window emptied
-                        // after it.
-                        if (! ring.Contains(lineString)) {
-                            ring.Dequeue();
-                            ring.Enqueue(lineString);
-                        }
+                        keepingHit(ring, lineString);
                         found_after = true;
                         line = false;
                         found++;

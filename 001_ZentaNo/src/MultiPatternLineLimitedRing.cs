@@ -153,12 +153,7 @@ namespace ZentaNo
                         }
                         foreach(Regex t in this.compiled) {
                             if(selecting(compiled, t, s)) {
-                                // A hit on the line that closed a block goes back into the ring
-                                // emptied after it.
-                                if(!this.ring.Contains(s)) {
-                                    this.ring.Dequeue();
-                                    this.ring.Enqueue(s);
-                                }
+                                keepingHit(this.ring, s);
                                 isFound = true;
                                 haveShowedRing = false;
                                 count++;
@@ -239,12 +234,7 @@ namespace ZentaNo
                         }
                         foreach(Regex t in this.compiled) {
                             if(selecting(compiled, t, s)) {
-                                // A hit on the line that closed a block goes back into the ring
-                                // emptied after it.
-                                if(!this.ring.Contains(s)) {
-                                    this.ring.Dequeue();
-                                    this.ring.Enqueue(s);
-                                }
+                                keepingHit(this.ring, s);
                                 isFound = true;
                                 haveShowedRing = false;
                                 count++;
@@ -323,12 +313,7 @@ namespace ZentaNo
                         }
                         foreach(Regex t in this.compiled) {
                             if(selecting(compiled, t, s)) {
-                                // A hit on the line that closed a block goes back into the ring
-                                // emptied after it.
-                                if(!this.ring.Contains(s)) {
-                                    this.ring.Dequeue();
-                                    this.ring.Enqueue(s);
-                                }
+                                keepingHit(this.ring, s);
                                 isFound = true;
                                 haveShowedRing = false;
                                 count++;

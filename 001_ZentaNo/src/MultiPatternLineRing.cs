@@ -74,11 +74,7 @@ namespace ZentaNo {
             }
             foreach(Regex c in compiled) {
               if(selecting(compiled, c, line)) {
-                // A hit on the line that closed a block goes back into the ring emptied after it.
-                if(! ring.Contains(line)) {
-                  ring.Dequeue();
-                  ring.Enqueue(line);
-                }
+                keepingHit(ring, line);
                 result = true;
                 found = false;
                 count++;
@@ -165,11 +161,7 @@ namespace ZentaNo {
             }
             foreach(Regex c in compiled) {
               if(selecting(compiled, c, line)) {
-                // A hit on the line that closed a block goes back into the ring emptied after it.
-                if(! ring.Contains(line)) {
-                  ring.Dequeue();
-                  ring.Enqueue(line);
-                }
+                keepingHit(ring, line);
                 result = true;
                 found = false;
                 count++;
@@ -251,11 +243,7 @@ namespace ZentaNo {
             }
             foreach(Regex c in compiled) {
               if(selecting(compiled, c, line)) {
-                // A hit on the line that closed a block goes back into the ring emptied after it.
-                if(! ring.Contains(line)) {
-                  ring.Dequeue();
-                  ring.Enqueue(line);
-                }
+                keepingHit(ring, line);
                 result = true;
                 found = false;
                 count++;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions ;
@@ -201,6 +202,18 @@ public abstract class Perusable {
         return true ;
     }
 
+    /// <summary>
+    /// Puts a hit back into a ring that the block it closed has just emptied, so the hit shows in
+    /// its own block; a ring that already holds it is left alone.
+    /// </summary>
+    protected void keepingHit( Queue<string> ring, string line )
+    {
+        if (! ring.Contains(line)) {
+            ring.Dequeue() ;
+            ring.Enqueue(line) ;
+        }
+    }
+
     public string pileOfErrorMessages()
     {
         // Replaces an empty error with NO_ERROR so callers always get readable text.
@@ -233,9 +246,8 @@ public abstract class Perusable {
 
             int i = 0 ;
             int inputByteCount = inputBytes.Length ;
-            // Each byte grows to at most two, plus one trailing zero, so the buffer cannot
-            // overflow.
-            byte [] outputBytes = new byte[2 * inputByteCount + 1] ;
+            // Each byte grows to at most two, so the buffer cannot overflow.
+            byte [] outputBytes = new byte[2 * inputByteCount] ;
 
             foreach (byte b in inputBytes) {
                 // XYZは文字
@@ -285,8 +297,7 @@ public abstract class Perusable {
                         break ;
                 }
             }
-            // The zero marks the end of the bytes filled; only those are written.
-            outputBytes[i] = 0 ;
+            // Only the bytes filled are written.
             Array.Resize(ref outputBytes, i) ;
 
             // write outputBytes

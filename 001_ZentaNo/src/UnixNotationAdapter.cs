@@ -113,7 +113,7 @@ namespace ZentaNo {
 				fileNameListSource.Close();
 				// Overwrites the list file with only the kept, fully pathed names; nothing is
 				// written if reading fails.
-				StreamWriter output = new StreamWriter(fileNameListText, NO_APPENDING, System.Text.Encoding.Default);
+				StreamWriter output = new StreamWriter(fileNameListText, NO_APPENDING, Encoding.Default);
 				string s = buffer.ToString();
 				output.Write(s);
 				output.Close();
@@ -170,7 +170,7 @@ namespace ZentaNo {
 					}
 				}
 				fileNameListSource.Close();
-				StreamWriter output = new StreamWriter(fileNameListText, NO_APPENDING, System.Text.Encoding.Default);
+				StreamWriter output = new StreamWriter(fileNameListText, NO_APPENDING, Encoding.Default);
 				string s = buffer.ToString();
 				output.Write(s);
 				output.Close();
@@ -225,7 +225,7 @@ namespace ZentaNo {
 					}
 				}
 				fileNameListSource.Close();
-				StreamWriter output = new StreamWriter(fileNameListText, NO_APPENDING, System.Text.Encoding.Default);
+				StreamWriter output = new StreamWriter(fileNameListText, NO_APPENDING, Encoding.Default);
 				string s = buffer.ToString();
 				output.Write(s);
 				output.Close();
